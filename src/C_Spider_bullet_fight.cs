@@ -1,0 +1,12 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class C_Spider_bullet_fight : ABullet_fight {
+    public override void Splash () {
+        AudioController.PlaySound ("vzriv 2");
+        splash = PoolManager.GetObject ("Smoke_dark", this.gameObject.transform.localPosition);
+        Invoke ("LateDestroySplash", 1.2f);
+
+    }
+}

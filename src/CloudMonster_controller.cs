@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class CloudMonster_controller : ABoss_playground_city_controller
+{
+    GameObject splashHit;
+
+
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        Vibration.Vibrate(30);
+        if (collision.gameObject.tag.Equals("Mouses") || collision.gameObject.tag.Equals("Scream") || collision.gameObject.tag.Equals("Fire") || collision.gameObject.tag.Equals("Web") || collision.gameObject.tag.Equals("Liser"))
+        {
+            GameObject ooo = CheckPoint();
+            if (ooo != null && ooo.gameObject.name.Equals("cloud_monster"))
+            {
+                if (!AudioController.IsSoundPlaying("shot"))
+                {
+                    AudioController.PlaySound("shot");
+                }
+                Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                splashHit = PoolManager.GetObject("SparksExplosionBigger", point);
+                splashHit = null;
+            }
+        }
+    }
+    private GameObject CheckPoint()
+    {
+
+        Vector3 point = Input.mousePosition;
+        Vector2 point2 = Camera.main.ScreenToWorldPoint(point);
+        Collider2D[] hit = Physics2D.OverlapPointAll(point2, 262144);
+        GameObject seldetemName = null;
+        if (hit.Length > 0)
+        {
+            seldetemName = hit[0].gameObject;
+        }
+        return seldetemName;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EagleController : AObsticle {
+    
+    public void Update () {
+        Move();
+    }
+}

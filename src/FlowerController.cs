@@ -1,0 +1,86 @@
+using UnityEngine;
+
+public class FlowerController : AAllFightBossController
+{
+    private Animator anim;
+    private Transform transf;
+    private GameObject splash;
+
+    public void Start()
+    {
+        AudioController.PlaySound("golos 3");
+        anim = gameObject.GetComponent<Animator>();
+        transf = gameObject.GetComponent<Transform>();
+    }
+
+    private void Update()
+    {
+        Move();
+    }
+
+    private void OnEnable()
+    {
+        AllFightController.DestroyAllBoss += DestroyHimself;
+    }
+
+    private void OnDisable()
+    {
+        AllFightController.DestroyAllBoss -= DestroyHimself;
+    }
+
+    public override void Move()
+    {
+        transf.Translate(Vector2.down * 1 * Time.deltaTime);
+    }
+
+    public override void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (collision.gameObject.tag.Equals("Personage"))
+        {
+            DestroyHimself();
+            collision.gameObject.GetComponent<AHeroFight>().FallAndSit();
+        }
+
+        if (collision.gameObject.tag.Equals("Box") && gameObject)
+        {
+            DestroyHimself();
+        }
+    }
+
+    public override void MinusHealth()
+    {
+        if (!AudioController.IsSoundPlaying("shot"))
+        {
+            AudioController.PlaySound("shot");
+        }
+        
+        if (Health.fillAmount <= 0f)
+        {
+            Health.fillAmount = 0f;
+            DestroyFromHero();
+            return;
+        }
+
+        Health.fillAmount -= 0.1f;
+    }
+
+    public override void DestroyHimself()
+    {
+        AudioController.PlaySound("kolyska");
+        splash = PoolManager.GetObject("SlimeCloud", gameObject.transform.position);
+        Invoke("LateDestroySplash", 1.2f);
+
+        base.DestroyHimself();
+    }
+
+    public override void DestroyFromHero()
+    {
+        base.DestroyFromHero();
+        AudioController.PlaySound("kolyska");
+    }
+
+    public void LateDestroySplash()
+    {
+        splash.gameObject.GetComponent<PoolObject>().ReturnToPool();
+    }
+}

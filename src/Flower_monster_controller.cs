@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class Flower_monster_controller : MonoBehaviour
+{
+	GameObject splashHit;
+	void OnCollisionEnter2D(Collision2D collision)
+	{
+		Vibration.Vibrate(30);
+		if (collision.gameObject.tag.Equals("Mouses") || collision.gameObject.tag.Equals("Scream") || collision.gameObject.tag.Equals("Fire") || collision.gameObject.tag.Equals("Web") || collision.gameObject.tag.Equals("Liser"))
+		{
+			GameObject ooo = CheckPoint();
+			if (ooo != null)
+			{
+				if (ooo.gameObject.name.Equals("flower_monster_sity") ||
+					ooo.gameObject.name.Equals("slime_monster") ||
+					ooo.gameObject.name.Equals("tornado_monster") ||
+					ooo.gameObject.name.Equals("WaterMonster"))
+				{
+					if (!AudioController.IsSoundPlaying("shot"))
+					{
+						AudioController.PlaySound("shot");
+					}
+					Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+					splashHit = PoolManager.GetObject("SparksExplosionBigger", point);
+					splashHit = null;
+				}
+			}
+		}
+	}
+
+	private GameObject CheckPoint()
+	{
+		Vector3 point = Input.mousePosition;
+		Vector2 point2 = Camera.main.ScreenToWorldPoint(point);
+		Collider2D[] hit = Physics2D.OverlapPointAll(point2, 262144);
+		GameObject seldetemName = null;
+		if (hit.Length > 0)
+		{
+			seldetemName = hit[0].gameObject;
+		}
+		return seldetemName;
+	}
+}
