@@ -72,7 +72,7 @@ public class C_RacconDressControl : MonoBehaviour
         // Все одели.
         currentRacconItemsCount++;
 
-        if (C_Game_Controller.Instance.currentHero == Heroes.Super)
+        if (C_Game_Controller.Instance.currentHero == Heroes.SuperHippa)
         {
             if (currentRacconItemsCount == maxInemsCountSuper)
             {
@@ -100,7 +100,7 @@ public class C_RacconDressControl : MonoBehaviour
 
     private void SlideDown()
     {
-        if (C_Game_Controller.Instance.currentHero == Heroes.Super || C_Game_Controller.Instance.currentHero == Heroes.HippaBetman)
+        if (C_Game_Controller.Instance.currentHero == Heroes.SuperHippa || C_Game_Controller.Instance.currentHero == Heroes.HippaBetman)
         {
             ShowLegs();
         }

@@ -555,7 +555,7 @@ public class IntroController : MonoBehaviour
 
         DOVirtual.DelayedCall(3.0f, () => 
         {
-            C_Game_Controller.Instance.ChangeVisualizationOfAllCostumesStuff(0.7f);
+            C_Game_Controller.Instance.ChangeVisualizationOfAllCostumesStuff(0.7f, false);
         });
     }
 

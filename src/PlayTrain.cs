@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class PlayTrain : MonoBehaviour
 {
-    protected List<System.Func<float>> _chainOfFuncts;
+    protected List<System.Func<float>> _chainOfFuncts = new List<System.Func<float>>();
 
     private void Start()
     {

@@ -179,7 +179,7 @@ public partial class SkyController : MonoBehaviour
         float delay = 0;
         AudioClip audio;
 
-        if (C_Game_Controller.Instance.currentHero == C_Heroes.SuperHippa)
+        if (C_Game_Controller.Instance.currentHero == global::Heroes.SuperHippa)
         {
             audio = LanguageAudio.GetSoundByName("hp - 52", true);
             delay = audio.length;

@@ -1,0 +1,8 @@
+// AllFight scenes (placeholder until their issue builds them).
+using UnityEngine;
+using static Blank;
+
+public static partial class SceneBuilder
+{
+    static void AllFightScene() { Camera(); }
+}

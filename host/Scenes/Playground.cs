@@ -1,0 +1,8 @@
+// Playground scenes (placeholder until their issue builds them).
+using UnityEngine;
+using static Blank;
+
+public static partial class SceneBuilder
+{
+    static void PlaygroundScene() { Camera(); }
+}

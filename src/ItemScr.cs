@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>A tappable playground item (PlaygroundController.TappedOnRightObject); only the type is used.</summary>
+public class ItemScr : MonoBehaviour
+{
+}
