@@ -70,7 +70,16 @@ public static partial class SceneBuilder
         intro.Stars_control = stars;
 
         var buy = Sprite("BuyButton", 7.5f, 4);
-        buy.With<C_ButtonBuyLocation>().panelBuy = Obj("PanelBuy", 0, 0).With<PanelBuy>();
+        var panelBuy = Obj("PanelBuy").AddComponent<PanelBuy>();
+        panelBuy.panel = Obj("BuyPanel", 0, 0, null, false);
+        foreach (var buyButton in new[] { "BuyFull", "ClosePanel" })
+        {
+            var button = Sprite(buyButton, buyButton == "BuyFull" ? -2 : 2, 0.5f, panelBuy.panel.transform).AddComponent<PanelBuy.PanelButton>();
+            button.GetComponent<SpriteRenderer>().sortingOrder = 10;
+            button.owner = panelBuy;
+            button.buy = buyButton == "BuyFull";
+        }
+        buy.AddComponent<C_ButtonBuyLocation>().panelBuy = panelBuy;
     }
 
     static GameObject Without<T>(this GameObject go) where T : Component
