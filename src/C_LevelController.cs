@@ -19,7 +19,10 @@ public class C_LevelController : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+    }
 
+    private void Start()
+    {
         for (int i = 0; i < costumes.Length; i++)
         {
             costumes[i].SetActive(i == (int)C_Game_Controller.Instance.currentHero);
@@ -29,6 +32,8 @@ public class C_LevelController : MonoBehaviour
     private void OnEnable()
     {
         DragablePers.StopMove += On_StopMove;
+        TapablePers.TapOnCostume += On_Tap;
+        TapablePers.TapOnMask += On_Tap;
         C_RacconDressControl.DressBody += On_Dressed;
         C_RacconDressControl.DressMask += On_Dressed;
         C_RacconDressControl.AllDressUp += On_AllDressUp;
@@ -38,6 +43,8 @@ public class C_LevelController : MonoBehaviour
     private void OnDisable()
     {
         DragablePers.StopMove -= On_StopMove;
+        TapablePers.TapOnCostume -= On_Tap;
+        TapablePers.TapOnMask -= On_Tap;
         C_RacconDressControl.DressBody -= On_Dressed;
         C_RacconDressControl.DressMask -= On_Dressed;
         C_RacconDressControl.AllDressUp -= On_AllDressUp;
@@ -48,6 +55,12 @@ public class C_LevelController : MonoBehaviour
     private void On_StopMove()
     {
         canTap = false;
+    }
+
+    // A tapped piece is flying to Hippa: no drags until it lands (TapablePers opens them again).
+    private void On_Tap()
+    {
+        canDrug = false;
     }
 
     private void On_Dressed()

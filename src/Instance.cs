@@ -29,7 +29,7 @@ namespace GD
             }
             else
             {
-                Destroy(gameObject);
+                Destroy(this);
             }
         }
 

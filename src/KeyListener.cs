@@ -19,7 +19,7 @@ public class KeyListener : MonoBehaviour
         }
         else
         {
-            Destroy(gameObject);
+            Destroy(this);
         }
     }
 

@@ -13,15 +13,10 @@ public class Obsticle : MonoBehaviour
 
     public bool IsHeroNear { get; private set; }
 
-    private SpiderScr spider;
-    private Metor metor;
     private bool locked;
 
-    private void Awake()
-    {
-        spider = GetComponent<SpiderScr>();
-        metor = GetComponent<Metor>();
-    }
+    private SpiderScr spider { get { return GetComponent<SpiderScr>(); } }
+    private Metor metor { get { return GetComponent<Metor>(); } }
 
     private void OnEnable()
     {
@@ -31,6 +26,12 @@ public class Obsticle : MonoBehaviour
             locked = false;
             SetColliders(true);
         }
+    }
+
+    // Gone (crashed, cleared, back in a pool): the hero looks ahead again.
+    private void OnDisable()
+    {
+        CheckHero();
     }
 
     public void SetNearMark()

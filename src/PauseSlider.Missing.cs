@@ -17,8 +17,7 @@ public partial class PauseSlider
 		// The fade blocks touches while the menu is open; ji turns its collider off after closing.
 		if (sliderShown)
 			FadeColl.enabled = true;
-		if (Fade != null)
-			Fade.enabled = sliderShown;
+		Fade.enabled = sliderShown;
 
 		if (PauseButtonPressed != null) PauseButtonPressed();
 

@@ -37,7 +37,7 @@ namespace OBTAVEL_Prototype
             }
             else
             {
-                Destroy(gameObject);
+                Destroy(this);
             }
         }
 

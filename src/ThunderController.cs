@@ -18,16 +18,13 @@ public class ThunderController : MonoBehaviour
 	void OnDisable()
 	{
 		CancelInvoke();
-		if (Lightning != null)
-			Lightning.SetActive(false);
+		Lightning.SetActive(false);
 	}
 
 	void Strike()
 	{
-		if (Lightning != null)
-			Lightning.SetActive(true);
-		if (Thunder != null)
-			Thunder.Play();
+		Lightning.SetActive(true);
+		Thunder.Play();
 		Invoke("FlashOff", flashTime);
 		Invoke("Strike", Random.Range(minDelay, maxDelay));
 	}

@@ -18,15 +18,12 @@ public partial class WeatherController
 		}
 
 		foreach (var item in WeatherParticles) {
-			if (item.Value == null)
-				continue;
 			bool on = item.Key == effect;
 			item.Value.gameObject.SetActive (on);
 			if (on)
 				item.Value.Play ();
 		}
 
-		if (ThunderCtr)
-			ThunderCtr.gameObject.SetActive (Weather == WeatherConditions.Thunderstorm);
+		ThunderCtr.gameObject.SetActive (Weather == WeatherConditions.Thunderstorm);
 	}
 }
