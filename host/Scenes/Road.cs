@@ -46,8 +46,8 @@ public static partial class SceneBuilder
         mylt.bossParent = Obj("BossParent");
     }
 
-    // The level's controller (RoadController or SkyController) with its HUD, lanes and heroes; the camera,
-    // the scrolling track and the pools beside it.
+    // The level's controller (RoadController or SkyController) with its HUD, lanes and heroes (the caller fills
+    // the rest); the camera, the scrolling track and the pools beside it.
     static T RoadLevel<T>(float[] lanes, string[] indicators, (Type type, string name)[] heroes, params (string name, string tag, Type type)[] things) where T : MonoBehaviour
     {
         var cam = Camera();
@@ -56,7 +56,7 @@ public static partial class SceneBuilder
         dynamic c = comp;
         c.parent = RoadTrack(cam).gameObject;
         RoadPools(things);
-        Image timer = RoadImage("Timer", 0, 4.5f), fuel = RoadImage("Fuel", -6, 4.5f), indicator = RoadImage("FuelIndicator", -7.5f, 4.5f),
+        Image timer = RoadImage("Timer", 0, 4.5f), fuel = RoadImage("Fuel", 5.5f, 4.5f), indicator = RoadImage("FuelIndicator", 4.5f, 4.5f),
             heroImage = RoadImage("HeroImage", -3, 4.5f), bossImage = RoadImage("BossImage", 3, 4.5f);
         var light = Obj("Light", 7.5f, 4.5f);
         light.AddComponent<Animator>().enabled = false;
@@ -118,7 +118,7 @@ public static partial class SceneBuilder
             }
             var prefab = go.AddComponent<PoolObject>();
             Engine.Template(go);
-            return new PoolManager.PoolPart { name = t.name, prefab = prefab, count = 2 };
+            return new PoolManager.PoolPart { name = t.name, prefab = prefab, count = 4 };
         }).ToArray();
         var setup = Obj("Pools").AddComponent<PoolSetup>();
         typeof(PoolSetup).GetField("pools", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(setup, parts);

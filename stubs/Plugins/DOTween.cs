@@ -70,15 +70,13 @@ namespace DG.Tweening
 
         internal virtual void Deactivate() { active = false; }
 
-        public void Complete()
+        internal void Complete()
         {
             if (!active || loops < 0) return;
             position = Full;
             Seek(position);
         }
 
-        public bool IsActive() => active;
-        public bool IsPlaying() => active && playing;
     }
 
     /// <summary>A tween of one value: reads its start when it starts, then writes the eased value every update.</summary>
@@ -120,10 +118,8 @@ namespace DG.Tweening
 
         public Sequence Append(Tween t) { lastStart = duration; return Add(duration, t, null); }
         public Sequence Join(Tween t) => Add(lastStart, t, null);
-        public Sequence Insert(float atPosition, Tween t) { lastStart = atPosition; return Add(atPosition, t, null); }
         public Sequence AppendInterval(float interval) { lastStart = duration; duration += interval; return this; }
         public Sequence AppendCallback(TweenCallback callback) => Add(duration, null, callback);
-        public Sequence InsertCallback(float atPosition, TweenCallback callback) { duration = Math.Max(duration, atPosition); return Add(atPosition, null, callback); }
 
         internal override void Apply(float f)
         {
@@ -237,7 +233,6 @@ namespace DG.Tweening
         public static int PlayAll() => Each(t => true, t => t.playing = true);
         public static int Pause(object targetOrId) => Each(t => Is(t, targetOrId), t => t.playing = false);
         public static int Play(object targetOrId) => Each(t => Is(t, targetOrId), t => t.playing = true);
-        public static int Complete(object targetOrId) => Each(t => Is(t, targetOrId), t => t.Complete());
         public static bool IsTweening(object targetOrId) => Each(t => Is(t, targetOrId) && t.playing, t => { }) > 0;
     }
 
@@ -257,11 +252,9 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
@@ -432,6 +425,5 @@ namespace DG.Tweening
         public static int DOKill(this Component target, bool complete = false) => (object)target == null ? 0 : DOTween.Kill(target, complete);
         public static int DOPause(this Component target) => (object)target == null ? 0 : DOTween.Pause(target);
         public static int DOPlay(this Component target) => (object)target == null ? 0 : DOTween.Play(target);
-        public static int DOComplete(this Component target) => (object)target == null ? 0 : DOTween.Complete(target);
     }
 }
