@@ -150,6 +150,7 @@ namespace UnityEngine
             foreach (var g in Subtree(root, true))
                 foreach (var c in g.comps.ToArray())
                 {
+                    if (!on && c is Rigidbody2D body) { body.velocity = Vector2.zero; body.angularVelocity = 0; } // its body leaves the simulation, to come back at rest
                     if (!(c is MonoBehaviour mb) || mb.Dead) continue;
                     if (on) { if (g.activeInHierarchy) Wake(mb); }
                     else { StopRoutines(r => r.owner == mb); Disable(mb); }
