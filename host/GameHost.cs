@@ -52,10 +52,18 @@ public class GameHost
 
     static bool Screen(string name, out Vector3 pos)
     {
-        var go = Engine.Find(name);
+        // The first active object of that name that stands on screen, else the first one.
+        var named = Engine.Objects.Where(o => o.activeInHierarchy && o.name == name).ToList();
+        var go = named.FirstOrDefault(o => OnScreen(o)) ?? named.FirstOrDefault();
         pos = go == null ? Vector3.zero : Camera.main.WorldToScreenPoint(go.transform.position);
         if (go == null) Engine.Print("no such object: " + name);
         return go != null;
+    }
+
+    static bool OnScreen(GameObject go)
+    {
+        var p = Camera.main.WorldToScreenPoint(go.transform.position);
+        return p.x >= 0 && p.y >= 0 && p.x <= UnityEngine.Screen.width && p.y <= UnityEngine.Screen.height;
     }
 
     void Hold(string name, float seconds)

@@ -92,7 +92,9 @@ public static partial class SceneBuilder
     static GameObject DressPart(string name, GameObject parent, float x, float y, Type script, bool shown = false)
     {
         var go = Obj(name, x, y, parent.transform);
-        go.AddComponent<SpriteRenderer>().enabled = shown;
+        var sr = go.AddComponent<SpriteRenderer>();
+        sr.sprite = new Sprite { name = name };
+        sr.enabled = shown;
         if (script != null) go.AddComponent(script);
         return go;
     }

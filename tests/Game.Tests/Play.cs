@@ -16,6 +16,7 @@ public class Play : IDisposable
     public Play(bool boot = true)
     {
         File.Delete(Prefs);
+        Engine.Seed(1);
         Engine.Out = output;
         Host = new GameHost(Prefs);
         if (boot) Host.Boot();
