@@ -1,7 +1,8 @@
 /*
- * The Super hero, built like the other AHeroFight heroes. A tap flies the laser object (tag
- * "Liser") to the tap point. In all-fight mode, while the parent ColourController stands on its
- * spot, a ray ahead strikes Cloud enemies (the type no other hero attacks) at most every 0.2 s;
+ * The Super hero, built like the other AHeroFight heroes (the Spider hero differs only in the
+ * values that follow the liser field). A tap flies the laser object (tag "Liser") to the tap point.
+ * In all-fight mode, while the parent ColourController stands on its spot, a ray ahead strikes
+ * Cloud enemies (the type no other hero attacks) at most every 0.2 s;
  * anything else starts a 70-frame countdown after which the hero is sent back. SetDestroyAll turns
  * the scan into a sweep over all enemy tags until StandUpAndGoFight.
  */
@@ -12,6 +13,11 @@ using DG.Tweening;
 public class SuperManHiroFight : AHeroFight
 {
     public GameObject liser;
+    protected virtual GameObject Shot { get { return liser; } }
+    protected virtual string Enemy { get { return "Cloud"; } }
+    protected virtual string ShotSound { get { return "su_2"; } }
+    protected virtual string BulletPool { get { return "BulletSuper"; } }
+    protected virtual float ShotSpread { get { return 0.4f; } }
     private static readonly string[] enemyTags = { "Flower", "Lava", "Slime", "Cloud", "Water" };
     private bool destroyAll, startTimer, canReturn;
     private float lastTime;
@@ -52,7 +58,7 @@ public class SuperManHiroFight : AHeroFight
             if (Array.IndexOf(enemyTags, hitTag) >= 0)
                 hit.collider.gameObject.GetComponent<AAllFightBossController>().DestroyHimself();
         }
-        else if (hitTag.Equals("Cloud"))
+        else if (hitTag.Equals(Enemy))
         {
             StopTimer();
             parent.startHit = true;
@@ -90,32 +96,32 @@ public class SuperManHiroFight : AHeroFight
     {
         base.Hit();
         StopHit();
-        if (!AudioController.IsSoundPlaying("su_2"))
-            AudioController.PlaySound("su_2");
-        HeroParticleWeapons.Activate(Fight_Controller.tapPosition.transform, 0.4f);
-        liser.SetActive(true);
-        liser.transform.DOMove(Fight_Controller.tapPosition.transform.position, 1);
-        DOVirtual.DelayedCall(1, LateDisabledLiser);
+        if (!AudioController.IsSoundPlaying(ShotSound))
+            AudioController.PlaySound(ShotSound);
+        HeroParticleWeapons.Activate(Fight_Controller.tapPosition.transform, ShotSpread);
+        Shot.SetActive(true);
+        Shot.transform.DOMove(Fight_Controller.tapPosition.transform.position, 1);
+        DOVirtual.DelayedCall(1, LateDisabledShot);
     }
 
     public override void StopHit()
     {
         HeroParticleWeapons.Deactivate();
-        LateDisabledLiser();
+        LateDisabledShot();
     }
 
     public override void HitAllFight()
     {
         base.HitAllFight();
-        if (!AudioController.IsSoundPlaying("su_2"))
-            AudioController.PlaySound("su_2");
+        if (!AudioController.IsSoundPlaying(ShotSound))
+            AudioController.PlaySound(ShotSound);
         HeroParticleWeapons.Activate(hitdestination.transform, 0.5f);
     }
 
     public override void HitBulletAllFight()
     {
         base.Hit();
-        PoolManager.GetObject("BulletSuper", new Vector2(transform.position.x + 0.3f, transform.position.y + 1.4f));
+        PoolManager.GetObject(BulletPool, new Vector2(transform.position.x + 0.3f, transform.position.y + 1.4f));
     }
 
     public override void StandUpAndGoFight()
@@ -133,11 +139,11 @@ public class SuperManHiroFight : AHeroFight
         WebOffMain();
     }
 
-    private void LateDisabledLiser()
+    private void LateDisabledShot()
     {
         // Back on the hero before hiding, so the next tap flies from the hero.
-        liser.transform.position = transform.position;
-        liser.SetActive(false);
+        Shot.transform.position = transform.position;
+        Shot.SetActive(false);
     }
 
     public void SetIdleState()
