@@ -23,14 +23,29 @@ public static class Persistent
             gd.families[i] = Template(Sprite("Family_" + animals[i]).With<Animator>().gameObject);
     }
 
-    // The running hero of the playgrounds, tapped obstacles' enemy.
+    // The running hero of the playgrounds: out of the reach of his own rays (layer 2), a trigger that
+    // marks obstacles near ahead, and his shot with the tag of his power.
     static GameObject PlaygroundHero(GD.Powers power)
     {
         var hero = Sprite("Hero_" + power);
         hero.tag = "Personage";
+        hero.layer = 2;
         hero.AddComponent<Animator>();
-        hero.AddComponent<ShotInBossPlayground>();
-        hero.With<PersonageHero>().Type = (PersonageHero.HeroType)(int)power;
+        hero.AddComponent<Rigidbody2D>().isKinematic = true;
+        var near = Obj("Reach", 3.75f, 3.3f, hero.transform);
+        near.layer = 2;
+        var reach = near.AddComponent<BoxCollider2D>();
+        reach.size = new Vector2(7.5f, 6.7f);
+        reach.isTrigger = true;
+        var fire = Sprite("fire", 0.5f, 0.5f, hero.transform, 0.5f, false);
+        fire.layer = 2;
+        fire.tag = new[] { "Liser", "Web", "Mouses", "Scream", "Fire" }[(int)power];
+        fire.AddComponent<Rigidbody2D>().isKinematic = true;
+        hero.AddComponent<ShotInBossPlayground>().fire = fire;
+        var p = hero.With<PersonageHero>();
+        p.Type = (PersonageHero.HeroType)(int)power;
+        p.LayerMask = ~(1 << 2 | 1 << 18);
+        p.HeroParticleWeapons.Particles = p.HeroParticleWeapons.gameObject.AddComponent<ParticleSystem>();
         return hero;
     }
 

@@ -214,7 +214,7 @@ namespace UnityEngine
                 if (b.bodyType == RigidbodyType2D.Static) continue;
                 b.transform.position += (Vector3)(b.velocity * dt);
                 if (!b.freezeRotation && b.angularVelocity != 0) b.transform.Rotate(0, 0, b.angularVelocity * dt);
-                if (!b.Dynamic || b.velocity.y > 0) continue;
+                if (!b.Dynamic || b.velocity.y > 0 || b.gravityScale == 0) continue;
                 foreach (var own in shapes.Where(s => s.rb == b && !s.c.isTrigger).ToList())
                     foreach (var g in ground)
                     {
