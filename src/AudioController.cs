@@ -35,7 +35,7 @@ public static class AudioController
 
     public static void PlaySound(string[] names, float pause)
     {
-        P.StartSequence((string[])names.Clone(), pause);
+        P.StartSequence(names, pause);
     }
 
     public static void PlaySoundLoop(string name)
@@ -51,7 +51,7 @@ public static class AudioController
     public static void StopStreamPlayingByName(string name)
     {
         foreach (AudioSource s in P.sources)
-            if (s.clip != null && s.clip.name == name) s.Stop();
+            if (s.clip.name == name) s.Stop();
     }
 
     public static void PlayMusic(string name, AudioSource source = null)

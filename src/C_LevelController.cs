@@ -14,7 +14,7 @@ public class C_LevelController : MonoBehaviour
     public bool canTap = true;
 
     // The loose suit and mask of each hero (one parent per hero, in Heroes order).
-    public GameObject[] costumes = new GameObject[0];
+    public GameObject[] costumes;
 
     private void Awake()
     {

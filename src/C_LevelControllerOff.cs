@@ -18,7 +18,7 @@ public class C_LevelControllerOff : MonoBehaviour
     public bool canDrug = true;
     public bool canTap = true;
 
-    private bool bodyInPos, maskInPos, finished;
+    private bool bodyInPos, maskInPos;
 
     private bool IsSuper { get { return C_Game_Controller.Instance.currentHero == Heroes.SuperHippa; } }
 
@@ -56,10 +56,9 @@ public class C_LevelControllerOff : MonoBehaviour
     private void Start()
     {
         // The Super costume has no mask to take off.
-        GameObject mask = GameObject.Find("mask");
-        if (IsSuper && mask != null)
+        if (IsSuper)
         {
-            mask.SetActive(false);
+            GameObject.Find("mask").SetActive(false);
         }
 
         ActivateBody();
@@ -135,9 +134,8 @@ public class C_LevelControllerOff : MonoBehaviour
             maskInPos = true;
         }
 
-        if (!finished && bodyInPos && (maskInPos || IsSuper))
+        if (bodyInPos && (maskInPos || IsSuper))
         {
-            finished = true;
             canTap = false;
             canDrug = false;
             C_Game_Controller.Instance.trainDressOff = true;

@@ -14,11 +14,6 @@ namespace GD
         public GameObject[] families;
 
         static Instance self;
-        static readonly Bosses[] threatBoss =
-        {
-            Bosses.LavaMonster, Bosses.WaterMonster, Bosses.SpiderMonster, Bosses.TornadoMonster,
-            Bosses.CloudMonster, Bosses.SlimeMonster, Bosses.FlowerMonster
-        };
 
         void Awake()
         {
@@ -38,7 +33,7 @@ namespace GD
             C_Game_Controller game = C_Game_Controller.Instance;
             Threat threat = (Threat)game.IndexBoss;
             game.IndexBoss = game.IndexBoss + 1;
-            game.currentBoss = threatBoss[(int)threat];
+            game.currentBoss = (Bosses)threat;
             return threat;
         }
 

@@ -10,12 +10,12 @@ public static class LanguageAudio
 {
     static readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 
-    /// <summary>The clip of that name; with load (and without it, since every clip can be made) never null.</summary>
+    /// <summary>The clip of that name, never null; load changes nothing here.</summary>
     public static AudioClip GetSoundByName(string name, bool load = false)
     {
         string key = Languages.GetLanguage() + "/" + name;
         AudioClip clip;
-        if (!clips.TryGetValue(key, out clip) || clip == null)
+        if (!clips.TryGetValue(key, out clip))
         {
             float length = name.StartsWith("hp - ") || name.StartsWith("b-") ? 3f : 2f;
             clip = clips[key] = AudioClip.Create(name, length);

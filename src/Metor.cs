@@ -13,7 +13,6 @@ public class Metor : MonoBehaviour
     public float fallSpeed = 6f;
 
     private float spawnY, groundY, scale = 1f;
-    private bool crashed;
 
     public void Init(float spawnY, float groundY, float scale)
     {
@@ -32,12 +31,6 @@ public class Metor : MonoBehaviour
 
     public void CrashMeteor(bool crater)
     {
-        if (crashed)
-        {
-            return;
-        }
-
-        crashed = true;
         transform.DOKill();
         AudioController.PlaySound(scale < 1f ? "mt_boom_small" : "mt_boom_big");
 

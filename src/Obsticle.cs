@@ -110,10 +110,6 @@ public class Obsticle : MonoBehaviour
     // The hero stands while an obstacle is ahead of him and runs when the way is clear.
     private void CheckHero()
     {
-        PersonageHero hero = FindObjectOfType<PersonageHero>();
-        if (hero != null)
-        {
-            hero.Check4ObjectsAhead();
-        }
+        FindObjectOfType<PersonageHero>().Check4ObjectsAhead();
     }
 }

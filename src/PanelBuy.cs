@@ -1,8 +1,7 @@
 /*
  * The dialog that sells the full version (the AllFight location). ShowPannel opens or closes the
- * panel object and raises panelShow, so the Intro turns its costumes off while it is open. Its Buy
- * button asks the billing (ManagerGoogle) for the purchase, which is refused, and closes the
- * panel; its Close button closes it.
+ * panel and raises panelShow (the Intro's costumes take no taps while it is open). Buy asks the
+ * billing (ManagerGoogle) for the purchase, which is refused, and closes the panel.
  */
 using System;
 using OBTAVEL_Prototype;
@@ -15,7 +14,7 @@ public class PanelBuy : MonoBehaviour
     public GameObject panel;
     public string productId = "full_version";
 
-    /// <summary>The second flag (animated in the original) changes nothing here.</summary>
+    /// <summary>animated changes nothing here.</summary>
     public void ShowPannel(bool show, bool animated)
     {
         panel.SetActive(show);

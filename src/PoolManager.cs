@@ -32,21 +32,14 @@ public static class PoolManager
         foreach (PoolPart part in parts)
         {
             var pool = new ObjectPooling();
-            // ObjectPooling grows from its first clone, so each pool starts with at least one.
-            pool.Initialize(Mathf.Max(part.count, 1), part.prefab, root.transform);
+            pool.Initialize(part.count, part.prefab, root.transform);
             pools[string.IsNullOrEmpty(part.name) ? part.prefab.name : part.name] = pool;
         }
     }
 
     public static GameObject GetObject(string name, Vector3 position)
     {
-        ObjectPooling pool;
-        if (!pools.TryGetValue(name, out pool))
-        {
-            Debug.LogError("PoolManager: no pool " + name);
-            return null;
-        }
-        GameObject go = pool.GetObject().gameObject;
+        GameObject go = pools[name].GetObject().gameObject;
         go.transform.position = position;
         go.SetActive(true);
         return go;

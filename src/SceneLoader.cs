@@ -1,7 +1,7 @@
 /*
- * Switches scenes by name. Made on first use and kept across scenes. SwitchToScene records the
- * scene as target and current before the load, so the new scene's Awake already sees it; the
- * load itself goes to SceneManager (the host builds the scene's objects).
+ * Switches scenes by name; kept across scenes. SwitchToScene records the scene as target and
+ * current before the load, so the new scene's Awake already sees it; the load itself goes to
+ * SceneManager (the host builds the scene's objects).
  */
 using System;
 using DG.Tweening;
@@ -18,15 +18,7 @@ namespace OBTAVEL_Prototype
         static SceneLoader instance;
         Scenes currentScene, targetScene;
 
-        public static SceneLoader Instance
-        {
-            get
-            {
-                if (instance == null)
-                    new GameObject("SceneLoader").AddComponent<SceneLoader>();
-                return instance;
-            }
-        }
+        public static SceneLoader Instance { get { return instance; } }
 
         void Awake()
         {

@@ -145,12 +145,4 @@ public class SuperManHiroFight : AHeroFight
         Shot.transform.position = transform.position;
         Shot.SetActive(false);
     }
-
-    public void SetIdleState()
-    {
-    }
-
-    public void SetMoovingState()
-    {
-    }
 }

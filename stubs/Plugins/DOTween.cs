@@ -8,8 +8,8 @@ namespace DG.Tweening
     public delegate void TweenCallback();
 
     public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InSine, OutSine, InOutSine, InCubic, OutCubic, InOutCubic, InQuint, OutQuint, InOutQuint, InCirc, OutCirc, InOutCirc, OutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast, FastBeyond360 }
     public enum SpiralMode { Expand, ExpandThenContract }
 
     /// <summary>A running animation: waits its delay, then plays its loops, then completes and is gone.</summary>
@@ -262,8 +262,6 @@ namespace DG.Tweening
             t.loopType = loopType;
             return t;
         }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
     }
 
     /// <summary>The tween creators on the engine's components, and the per-target controls.</summary>

@@ -7,19 +7,15 @@ namespace Lean
     /// <summary>One finger (here the mouse button 0), in screen pixels.</summary>
     public class LeanFinger
     {
-        public int Index;
         public float Age;
         public bool Set, Tap;
         public Vector2 StartScreenPosition, LastScreenPosition, ScreenPosition;
-
-        public Vector2 ScreenDelta => new Vector2(ScreenPosition.x - LastScreenPosition.x, ScreenPosition.y - LastScreenPosition.y);
 
         static Vector3 World(Vector2 p, float distance, Camera camera)
             => (camera != null ? camera : Camera.main).ScreenToWorldPoint(new Vector3(p.x, p.y, distance));
 
         public Vector3 GetWorldPosition(float distance, Camera camera = null) => World(ScreenPosition, distance, camera);
         public Vector3 GetLastWorldPosition(float distance, Camera camera = null) => World(LastScreenPosition, distance, camera);
-        public Vector3 GetStartWorldPosition(float distance, Camera camera = null) => World(StartScreenPosition, distance, camera);
         public Ray GetRay(Camera camera = null) => (camera != null ? camera : Camera.main).ScreenPointToRay(ScreenPosition);
     }
 
@@ -34,9 +30,6 @@ namespace Lean
         static bool hooked;
 
         public static event Action<LeanFinger> OnFingerDown { add { Hook(); down += value; } remove { down -= value; } }
-        public static event Action<LeanFinger> OnFingerSet { add { Hook(); set += value; } remove { set -= value; } }
-        public static event Action<LeanFinger> OnFingerUp { add { Hook(); up += value; } remove { up -= value; } }
-        public static event Action<LeanFinger> OnFingerTap { add { Hook(); tap += value; } remove { tap -= value; } }
 
         static void Hook()
         {

@@ -15,12 +15,6 @@ namespace SimpleJSON
 
         public JSONNode this[string key] => fields != null && key != null && fields.TryGetValue(key, out var n) ? n : new JSONNode();
         public JSONNode this[int index] => items != null && index >= 0 && index < items.Count ? items[index] : new JSONNode();
-        public int Count => fields?.Count ?? items?.Count ?? 0;
-        public string Value => value;
-        public int AsInt => (int)AsDouble;
-        public float AsFloat => (float)AsDouble;
-        public double AsDouble => double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0;
-        public bool AsBool => value == "true" || (value != null && value != "false" && AsDouble != 0);
 
         public static implicit operator string(JSONNode n) => n?.value;
         public override string ToString() => value ?? "";

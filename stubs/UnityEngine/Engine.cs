@@ -394,7 +394,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return time + 1e-4 >= co.until;
                 case CustomYieldInstruction c: return !c.keepWaiting;
                 case Coroutine c: return c.done;
-                case WaitForFixedUpdate _: return true;
                 default: return frame > co.frame;
             }
         }

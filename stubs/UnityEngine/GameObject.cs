@@ -13,10 +13,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -50,7 +46,6 @@ namespace UnityEngine
             foreach (var c in comps) if (c is T t && !c.destroyed) return t;
             return default;
         }
-        public Component GetComponent(Type t) => comps.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
         public T[] GetComponents<T>() => comps.Where(c => !c.destroyed).OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -103,11 +98,8 @@ namespace UnityEngine
             old.destroyed = true;
         }
 
-        public void SendMessage(string methodName, object value = null) => Engine.SendAll(this, methodName, value);
-
         public static GameObject Find(string name) => Engine.Find(name);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 }

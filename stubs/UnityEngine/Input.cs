@@ -6,24 +6,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
-    }
-
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Delete,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Menu, Mouse0, Mouse1, Mouse2
+        None, Escape
     }
 
     public static class Input
@@ -45,25 +30,11 @@ namespace UnityEngine
             keys.Clear(); nextKeys.Clear();
         }
 
-        public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition => pos;
         public static bool GetMouseButton(int button) => button == 0 && down;
         public static bool GetMouseButtonDown(int button) => button == 0 && down && !prevDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && !down && prevDown;
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool anyKeyDown => keys.Count > 0 || GetMouseButtonDown(0);
-        public static bool anyKey => keys.Count > 0 || down;
-
-        public static int touchCount => down || prevDown ? 1 : 0;
-        public static Touch GetTouch(int index)
-        {
-            if (index != 0 || touchCount == 0) throw new ArgumentException("Index out of bounds.");
-            var phase = down && !prevDown ? TouchPhase.Began : !down ? TouchPhase.Ended : pos != prevPos ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch { position = pos, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : (Vector2)(pos - prevPos), deltaTime = Engine.FrameTime, tapCount = 1, phase = phase };
-        }
-        public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) };
     }
 
     // The EventSystem (Physics2DRaycaster + input module) and SendMouseEvents, run each frame before Update.

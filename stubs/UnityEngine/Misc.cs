@@ -11,14 +11,10 @@ namespace UnityEngine
     {
         public static float time => (float)(Engine.inFixed ? Engine.fixedTime : Engine.time);
         public static float deltaTime => Engine.inFixed ? fixedDeltaTime : Engine.FrameTime * Engine.timeScale;
-        public static float unscaledTime => (float)Engine.unscaledTime;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float realtimeSinceStartup => (float)Engine.unscaledTime;
-        public static float timeSinceLevelLoad => (float)Engine.time;
         public static float fixedTime => (float)Engine.fixedTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = Math.Max(0, value); }
-        public static int frameCount => (int)Engine.frame;
     }
 
     // Kept in the file Engine.PrefsPath: one "type key value" line each (key and value escaped); written on every change.
@@ -53,13 +49,9 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save()
         {
             if (Engine.PrefsPath == null) return;
@@ -72,29 +64,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("log: " + message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Log(message);
-        public static void LogWarning(object message, Object context) => Log(message);
-        public static void LogError(object message) => Log(message);
-        public static void LogError(object message, Object context) => Log(message);
-        public static void LogException(Exception e) => Log(e.GetType().Name + ": " + e.Message);
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c, float t = 0) { }
     }
-
-    public enum SystemLanguage { English, Russian, Ukrainian, German, French, Spanish, Unknown }
 
     public static class Application
     {
         public static void OpenURL(string url) => Engine.Print("url: " + url);
-        public static void Quit() { }
-        public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
     }
 
     // A web request that fails at once: there is no network here.
@@ -102,9 +77,7 @@ namespace UnityEngine
     {
         public WWW(string url) { this.url = url; }
         public string url { get; }
-        public bool isDone => true;
         public string text => "";
-        public byte[] bytes => new byte[0];
         public string error => "no network";
         public override bool keepWaiting => false;
         public void Dispose() { }
@@ -136,25 +109,4 @@ namespace UnityEngine
         public readonly string tooltip;
         public TooltipAttribute(string t) { tooltip = t; }
     }
-
-    public sealed class SpaceAttribute : PropertyAttribute
-    {
-        public SpaceAttribute() { }
-        public SpaceAttribute(float height) { }
-    }
-
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public TextAreaAttribute() { }
-        public TextAreaAttribute(int minLines, int maxLines) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
 }

@@ -24,9 +24,7 @@ namespace UnityEngine
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public Vector2 centerOfMass { get; set; }
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
         public void MovePosition(Vector2 p) => position = p;
-        public void MoveRotation(float angle) => rotation = angle;
         public void AddForce(Vector2 f) => AddForce(f, ForceMode2D.Force);
         public void AddForce(Vector2 f, ForceMode2D m)
         {
@@ -64,14 +62,6 @@ namespace UnityEngine
         internal virtual Vector2 Half => Vector2.zero;
         internal virtual float Radius => -1;
         internal bool IsCircle => Radius >= 0;
-        public Bounds bounds
-        {
-            get
-            {
-                var h = IsCircle ? new Vector2(Radius, Radius) : Half;
-                return new Bounds(new Vector3(Center.x, Center.y, transform.position.z), new Vector3(2 * h.x, 2 * h.y, 0));
-            }
-        }
         internal Vector2 Scale { get { var s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
         public bool OverlapPoint(Vector2 p)
         {
@@ -117,8 +107,6 @@ namespace UnityEngine
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
-        public bool enabled => true;
     }
 
     public struct RaycastHit2D
@@ -128,38 +116,20 @@ namespace UnityEngine
         public Vector2 normal { get; set; }
         public float distance { get; set; }
         public float fraction { get; set; }
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
+        public const int DefaultRaycastLayers = -5;
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         public static bool queriesHitTriggers { get; set; } = true;
-        static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
-        static readonly int[] layerIgnore = new int[32];
         static Dictionary<(Collider2D a, Collider2D b), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 
         internal static void Clear()
         {
-            ignored.Clear();
-            Array.Clear(layerIgnore);
             contacts.Clear();
             gravity = new Vector2(0, -9.81f);
         }
-
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
-        {
-            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
-            else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
-        }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-        {
-            if (ignore) { layerIgnore[a] |= 1 << b; layerIgnore[b] |= 1 << a; }
-            else { layerIgnore[a] &= ~(1 << b); layerIgnore[b] &= ~(1 << a); }
-        }
-        public static bool GetIgnoreLayerCollision(int a, int b) => (layerIgnore[a] & (1 << b)) != 0;
 
         // Enabled colliders of active scene objects, in creation order.
         internal static List<Collider2D> Colliders() =>
@@ -192,7 +162,6 @@ namespace UnityEngine
             return (circle.ctr - q).magnitude <= circle.r + eps;
         }
 
-        static bool Ignored(Collider2D a, Collider2D b) => ignored.Count > 0 && ignored.Contains((a, b)) || GetIgnoreLayerCollision(a.go.layer, b.go.layer);
 
         // One fixed step: move bodies, keep falling dynamic bodies on static ground, then enter/exit messages.
         internal static void Simulate(float dt)
@@ -219,7 +188,7 @@ namespace UnityEngine
                     foreach (var g in ground)
                     {
                         var me = new Sh(own.c, own.i);
-                        if (me.ctr.y <= g.ctr.y || Ignored(me.c, g.c) || !Overlap(me, g)) continue;
+                        if (me.ctr.y <= g.ctr.y || !Overlap(me, g)) continue;
                         float lift = g.ctr.y + g.half.y - (me.ctr.y - me.half.y);
                         if (lift > 0) b.transform.position += new Vector3(0, lift, 0);
                         b.velocity = new Vector2(b.velocity.x, 0);
@@ -231,7 +200,7 @@ namespace UnityEngine
             foreach (var a in shapes.Where(s => s.rb != null))
                 foreach (var b in shapes)
                 {
-                    if (b.rb != null && b.i <= a.i || a.rb == b.rb || Ignored(a.c, b.c)) continue;
+                    if (b.rb != null && b.i <= a.i || a.rb == b.rb) continue;
                     bool trig = a.c.isTrigger || b.c.isTrigger;
                     if (!trig && !a.rb.Dynamic && !(b.rb != null && b.rb.Dynamic)) continue;
                     if (Overlap(a, b)) now[a.c.serial < b.c.serial ? (a.c, b.c) : (b.c, a.c)] = trig;
@@ -310,23 +279,17 @@ namespace UnityEngine
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => Hits(origin, direction, distance, layerMask).FirstOrDefault();
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => Hits(origin, direction, distance, layerMask).ToArray();
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end) => Linecast(start, end, DefaultRaycastLayers);
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask) => Hits(start, end - start, (end - start).magnitude, layerMask).FirstOrDefault();
-        public static Collider2D[] OverlapPointAll(Vector2 p) => OverlapPointAll(p, DefaultRaycastLayers);
         public static Collider2D[] OverlapPointAll(Vector2 p, int layerMask) => Hits(p, Vector2.zero, 0, layerMask).Select(h => h.collider).ToArray();
-        public static Collider2D OverlapPoint(Vector2 p, int layerMask = DefaultRaycastLayers) => OverlapPointAll(p, layerMask).FirstOrDefault();
     }
 
     // ---------- 3-D: only the costume pick (Physics.Raycast against BoxColliders) ----------
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         internal virtual Bounds WorldBounds => new Bounds(transform.position, Vector3.zero);
-        public Bounds bounds => WorldBounds;
     }
 
     public class BoxCollider : Collider
@@ -344,14 +307,12 @@ namespace UnityEngine
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
         public float distance { get; set; }
-        public Transform transform => collider?.transform;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider?.gameObject;
-        public Transform transform => gameObject?.transform;
     }
 
     public static class Physics

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform par;
@@ -32,9 +30,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
         public Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 v)
         {
@@ -46,27 +41,12 @@ namespace UnityEngine
             var p = par == null ? w : par.InverseTransformPoint(w);
             return Div(Quaternion.Inverse(lr) * (p - lp), ls);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public Transform parent { get => par; set => SetParent(value, true); }
         public Transform root => par == null ? this : par.root;
         public int childCount => kids.Count;
         public Transform GetChild(int i) => kids[i];
-        public int GetSiblingIndex() => par == null ? 0 : par.kids.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (par == null) return; par.kids.Remove(this); par.kids.Insert(Math.Clamp(i, 0, par.kids.Count), this); }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.par) if (t == p) return true; return false; }
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (var part in n.Split('/'))
-            {
-                t = t.kids.Find(k => k.go.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -87,11 +67,8 @@ namespace UnityEngine
             }
             if (was != go.activeInHierarchy) Engine.Propagate(go, !was);
         }
-        public void DetachChildren() { foreach (var k in kids.ToArray()) k.SetParent(null); }
 
         public void Translate(Vector3 t) => position += rotation * t;
-        public void Translate(Vector3 t, Space space) => position += space == Space.Self ? rotation * t : t;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 euler) => lr = (lr * Quaternion.Euler(euler)).Norm();
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void LookAt(Transform t) => LookAt(t.position);
@@ -103,10 +80,7 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchoredPosition { get => lp; set => lp = new Vector3(value.x, value.y, lp.z); }
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }
