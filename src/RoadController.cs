@@ -551,6 +551,10 @@ public partial class RoadController : MonoBehaviour
         {
             VARIABLE.SetActive(false);
         }
+        if (FuelEnd != null)
+        {
+            FuelEnd.Invoke();
+        }
         DOVirtual.DelayedCall(5, () =>
         {
             Action();

@@ -396,7 +396,7 @@ public partial class WeatherController : MonoBehaviour {
 
 		index = Snow.IndexOf(weatherId);
 		if(index >=0)
-			return WeatherConditions.Clear;
+			return WeatherConditions.Snow;
 		
 		index = Thunder.IndexOf(weatherId);
 		if(index >=0)

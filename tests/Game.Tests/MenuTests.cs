@@ -204,7 +204,7 @@ public class MenuTests
     [InlineData("10d", WeatherController.WeatherConditions.Rain)]
     [InlineData("09n", WeatherController.WeatherConditions.RainShower)]
     [InlineData("11d", WeatherController.WeatherConditions.Thunderstorm)]
-    [InlineData("13d", WeatherController.WeatherConditions.Clear)]
+    [InlineData("13d", WeatherController.WeatherConditions.Snow)]
     [InlineData("50n", WeatherController.WeatherConditions.Fog)]
     public void WeatherIconGroups(string icon, WeatherController.WeatherConditions expected)
     {

@@ -178,6 +178,7 @@ public class RoadTests
             Assert.True(C_Game_Controller.Instance.fuelEnd);
             Assert.False(C_Game_Controller.Instance.timelEnd);
             Assert.Null(Play.Find("Timer"));
+            Assert.InRange(Object.FindObjectOfType<ParalaxBackground>().Movespeed, 0, 9.9f); // FuelEnd slows the track
             o = p.Do("wait 13");
             Assert.NotNull(Play.Find("hulkHippa"));
             Assert.Null(Play.Find("hulkHippaOld"));
