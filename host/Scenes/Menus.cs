@@ -72,13 +72,15 @@ public static partial class SceneBuilder
         tile.gameObject.AddComponent<MenusClick>().click = tile.ContinueButton;
     }
 
-    // The sky behind the Intro: sun, moon, stars, clouds, the weather effects, thunder and the location; its
-    // debug button asks for the weather and applies it (UpdateWeather, then Init).
+    // The sky behind the Intro: sun, moon, stars, clouds, the weather effects, thunder and the location; ticked
+    // every frame with Process as its owner would; its debug button asks for the weather and applies it
+    // (UpdateWeather, then Init).
     static void MenusWeather()
     {
         Obj("Location").AddComponent<LocationManager>();
         var sky = MenusDraw("WeatherSky", null);
         var w = sky.AddComponent<WeatherController>();
+        sky.AddComponent<MenusTick>().tick = w.Process;
         w.Cam = UnityEngine.Camera.main;
         w.Sky = sky.GetComponent<SpriteRenderer>();
         w.Sun_obj = MenusDraw("Sun", sky.transform, false).transform;
@@ -130,5 +132,11 @@ public static partial class SceneBuilder
     {
         public Action click;
         public void OnPointerClick(PointerEventData e) { click(); }
+    }
+
+    class MenusTick : MonoBehaviour
+    {
+        public Action tick;
+        void Update() { tick(); }
     }
 }

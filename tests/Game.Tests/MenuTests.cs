@@ -16,23 +16,30 @@ public class MenuTests
     static AudioSource Music => Play.Find("AudioController").GetComponent<AudioSource>();
 
     [Fact]
-    public void EscapeSavesPausesAndResumes()
+    public void EscapeClosesAnOpenPanelElseSavesPausesAndResumes()
     {
         using (var p = new Play())
         {
-            p.Do("wait 1");
+            p.Do("wait 1", "key escape", "wait 1");
+            Assert.Equal(-12.5f, At("GamesPanel").x, 2);
+            p.Do("tap SettingsButton", "tap SettingsArrow", "wait 1", "key escape", "wait 1");
+            Assert.Equal(-6.5f, At("SettingsDrawer").y, 2);
+            Assert.Equal(14, At("PauseSlider").x, 2);
+            Assert.False(File.Exists(p.Prefs));
             C_Game_Controller.Instance.trainRoadDone = true;
             var paused = p.Do("key escape", "wait 10");
             Assert.Equal(0, Time.timeScale);
             Assert.False(Music.isPlaying);
-            Assert.DoesNotContain("sound: hp - 8", paused);
+            Assert.DoesNotContain("sound: hp - 9", paused);
             Assert.Equal(5.5f, At("PauseSlider").x, 2);
             Assert.Contains("s trainRoadDone True", File.ReadAllText(p.Prefs));
+            C_Game_Controller.Instance.trainRoadDone = false;
             var resumed = p.Do("key escape", "wait 5");
             Assert.Equal(1, Time.timeScale);
             Assert.True(Music.isPlaying);
-            Assert.Contains("sound: hp - 8", resumed);
+            Assert.Contains("sound: hp - 9", resumed);
             Assert.Equal(14, At("PauseSlider").x, 2);
+            Assert.Contains("s trainRoadDone True", File.ReadAllText(p.Prefs));
 
             p.Host = new GameHost(p.Prefs);
             p.Host.Boot();
@@ -132,6 +139,9 @@ public class MenuTests
         using (var p = new Play())
         {
             Assert.Contains("log: Weather randomised", p.Do("tap WeatherButton"));
+            float cloud = At("Cloud1").x;
+            p.Do("wait 10");
+            Assert.NotEqual(cloud, At("Cloud1").x, 2);
             var w = Weather.Weather;
             Assert.Equal(WeatherConditionsData.IsSunVisible(), On("Sun"));
             Assert.Equal(WeatherConditionsData.IsMoonVisible(), On("Moon") && On("SkyStars"));
