@@ -58,7 +58,7 @@ public class DragablePersOff : MonoBehaviour, IBeginDragHandler, IDragHandler,IE
 
 	public void OnDrag(PointerEventData eventData){
 
-		if (C_LevelControllerOff.Instance.canDrug) {
+		if (C_LevelControllerOff.Instance.canDrug && itemBeginDragged != null) {
 
 			Vector3 mp = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			
@@ -70,7 +70,7 @@ public class DragablePersOff : MonoBehaviour, IBeginDragHandler, IDragHandler,IE
 
 	public void OnEndDrag(PointerEventData eventData){
 
-		if (C_LevelControllerOff.Instance.canDrug) {
+		if (C_LevelControllerOff.Instance.canDrug && itemBeginDragged != null) {
 
 			C_LevelControllerOff.Instance.canTap = true;
 

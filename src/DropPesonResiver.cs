@@ -26,7 +26,7 @@ public class DropPesonResiver : MonoBehaviour, IDropHandler, IPointerDownHandler
     {
         get
         {
-            if (0 > transform.childCount)
+            if (0 < transform.childCount)
             {
                 return transform.GetChild(0).gameObject;
             }

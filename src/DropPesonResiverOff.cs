@@ -9,7 +9,7 @@ public class DropPesonResiverOff : MonoBehaviour, IDropHandler{
 	public GameObject itemPosition{
 
 		get {
-			if(transform.childCount < 0){
+			if(transform.childCount > 0){
 				return transform.GetChild(0).gameObject ;
 			} else {
 				return null;

@@ -143,7 +143,8 @@ public class IntroController : MonoBehaviour
 
     private void On_panelShow(bool show)
     {
-        CollidersOn(!show);
+        if (show)
+            CollidersOn(!show);
 
         if (EnableChose && !show)
         {
@@ -268,7 +269,7 @@ public class IntroController : MonoBehaviour
         if (C_Game_Controller.Instance.levelBought || C_Game_Controller.Instance.levelActivated)
             AllCostumesStuff.enabled = param;
 
-        AllCostumesCollidersON = true;
+        AllCostumesCollidersON = param;
     }
 
     void StartGame()
@@ -507,7 +508,7 @@ public class IntroController : MonoBehaviour
         AllHeroVSBoss.SetActive(true);
         AllHeroVSBoss.transform.DOScale(new Vector3(0.8f, 0.8f), 1.0f);
 
-        Shine.startColor = new Color(0, 170, 255, 0.5f);
+        Shine.startColor = new Color(0, 170 / 255f, 255 / 255f, 0.5f);
         Shine.GetComponent<Renderer>().sortingOrder = 150;
         Shine.gameObject.SetActive(true);
         AudioController.PlaySound("hp - 55");

@@ -13,7 +13,8 @@ public class PoolSetup : MonoBehaviour
     {
         for (int i = 0; i < pools.Length; i++)
         {
-            pools[i].name = pools[i].prefab.name;
+            if (pools[i].prefab != null)
+                pools[i].name = pools[i].prefab.name;
         }
     }
 

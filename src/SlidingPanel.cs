@@ -102,7 +102,7 @@ public class SlidingPanel : MonoBehaviour {
 
     /// <summary>
     /// Maps an item index to a normalized scroll position where 1 is the top. The first item gives
-    /// 1 and the last gives 0; otherwise index 2 of 5 gives 1 - 2/5 = 0.6.
+    /// 1 and the last gives 0; otherwise index 2 of 5 gives 1 - 2/4 = 0.5.
     /// </summary>
     float GetScrollPos(int active_item) {
         if (active_item == 0) {
@@ -114,7 +114,7 @@ public class SlidingPanel : MonoBehaviour {
         }
 
 
-        return 1 - (float)active_item / (float)children.Length;
+        return 1 - (float)active_item / (float)(children.Length - 1);
 
     }
 

@@ -33,6 +33,7 @@ public class StarsController : MonoBehaviour
     #region StarsScreen
     public void GetNextFreeStaticStar()
     {
+        currentStaticStar = null;
         for (int i = 0; i < staticStars.Count; i++)
         {
             StarsTaker staticStar = staticStars[i].gameObject.GetComponent<StarsTaker>();
@@ -51,7 +52,7 @@ public class StarsController : MonoBehaviour
         foreach (GameObject star in movedStars)
             if (star.gameObject.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
-                if (currentStaticStar.gameObject != null)
+                if (currentStaticStar != null)
                 {
                     currentMovedStar = star;
                     currentMovedStar.SetActive(true);

@@ -107,6 +107,11 @@ public class DressTests
             Assert.False(Jumping);
             p.Do("drag Maskhulk Head");
             Assert.True(Shown("HulkMask"));
+            // The head is taken: a second mask dropped there glides back too.
+            Engine.Objects.First(o => o.name == "Costume_HippaBetman").SetActive(true);
+            Play.Find("Maskbat").GetComponent<BoxCollider2D>().enabled = true;
+            p.Do("drag Maskbat Head");
+            Assert.False(Shown("BatMask") || Jumping);
         }
     }
 }

@@ -100,6 +100,7 @@ public class IntroTests
     {
         using (var play = new Play())
         {
+            Assert.DoesNotContain("show_hero", play.Do("tap BuyButton", "tap ClosePanel", "tap bat")); // before the narration
             play.Do("wait 40", "tap BuyButton");
             Assert.True(Play.Find("BuyPanel").activeSelf);
             Assert.DoesNotContain("show_hero", play.Do("tap bat"));
