@@ -96,13 +96,14 @@ public class BoxController : MonoBehaviour, IPointerDownHandler
         splash.transform.parent = ground.transform;
 
         // This DOTween timer keeps running after the box is inactive and pools the crash effect.
+        GameObject lateSplash = splash;
         DG.Tweening.DOVirtual.DelayedCall(1.14f, () =>
         {
-            LateDestroySplash();
+            LateDestroySplash(lateSplash);
         });
     }
 
-    void LateDestroySplash()
+    void LateDestroySplash(GameObject splash)
     {
         GameObject gamePool = GameObject.FindGameObjectWithTag("MainPool");
         splash.transform.parent = gamePool.transform;

@@ -2,7 +2,7 @@
  * Switches a pooled lamp post between a slimed look (slime elements on, light off) and a lit look
  * (slime off, light on, a green splash shown for two seconds). It listens to two static events: a
  * tap on a slimed lamp lights it, and a small slime ball hitting a lamp slimes it. When the post
- * becomes visible to a camera, DestroyLamp deactivates it into the pool and leaves it lit for its
+ * has left the camera's view, DestroyLamp deactivates it into the pool and leaves it lit for its
  * next use.
  */
 using UnityEngine;
@@ -20,7 +20,7 @@ public class LampPostSlime : MonoBehaviour
     public GameObject[] LightElements;
     public GameObject greenSplash;
 
-    void OnBecameVisible()
+    void OnBecameInvisible()
     {
         DestroyLamp();
     }
@@ -70,7 +70,8 @@ public class LampPostSlime : MonoBehaviour
         // even if the post has been pooled in the meantime.
         DG.Tweening.DOVirtual.DelayedCall(2f, () =>
         {
-            greenSplash.gameObject.SetActive(false);
+            if (greenSplash != null)
+                greenSplash.gameObject.SetActive(false);
         });
 
         foreach (GameObject el in LightElements)
@@ -99,7 +100,8 @@ public class LampPostSlime : MonoBehaviour
 
         DG.Tweening.DOVirtual.DelayedCall(2f, () =>
         {
-            greenSplash.gameObject.SetActive(false);
+            if (greenSplash != null)
+                greenSplash.gameObject.SetActive(false);
         });
 
         foreach (GameObject el in LightElements)

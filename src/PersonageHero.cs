@@ -121,6 +121,7 @@ public class PersonageHero : MonoBehaviour {
 
 	public void ShowUp()
 	{
+		Destroy(Empty);
 		Empty = new GameObject("TouchTarget");
 		int camAspect = (int)( Camera.main.aspect * 100);
 		int pos = 0;
@@ -310,14 +311,14 @@ public class PersonageHero : MonoBehaviour {
 	void Fall()
 	{
         AudioController.PlaySound("padaet 1");
-		Transform oldT = gameObject.transform;
+		Vector3 oldT = gameObject.transform.position;
 		State = state.Falling;
 		if (Stop != null)
 			Stop();
 		isMoving = false;
 		HeroAnim.SetTrigger("Fall");
 		Check4ObjectsAhead();
-		gameObject.transform.localPosition = oldT.position;
+		gameObject.transform.position = oldT;
 	}
     void FlyInTorn()
     {

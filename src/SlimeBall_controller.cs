@@ -127,9 +127,10 @@ public class SlimeBall_controller : MonoBehaviour, IPointerDownHandler
         }
 
         // The two-second DOTween timer still fires after this ball has gone inactive.
+        GameObject lateSplash = splash;
         DG.Tweening.DOVirtual.DelayedCall(2f, () =>
         {
-            LateDestroySplash();
+            LateDestroySplash(lateSplash);
         });
     }
 
@@ -140,7 +141,7 @@ public class SlimeBall_controller : MonoBehaviour, IPointerDownHandler
         gameObject.GetComponent<PoolObject>().ReturnToPool();
     }
 
-    void LateDestroySplash()
+    void LateDestroySplash(GameObject splash)
     {
         GameObject gamePool = GameObject.FindGameObjectWithTag("MainPool");
         splash.transform.parent = gamePool.transform;

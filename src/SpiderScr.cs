@@ -119,7 +119,8 @@ public class SpiderScr : MonoBehaviour
     }
     /// <summary>
     /// Any collision crashes a small spider; a big one reacts only to Ground. Finish hides the
-    /// object, and every collision vibrates the device.
+    /// object and removes a big one (a small one is already crashed), and every collision vibrates
+    /// the device.
     /// </summary>
     public void OnCollisionEnter2D(Collision2D collision)
     {
@@ -143,6 +144,8 @@ public class SpiderScr : MonoBehaviour
         if (collision.gameObject.tag.Equals("Finish"))
         {
             gameObject.SetActive(false);
+            if (isBig)
+                Destroy(gameObject);
         }
         Vibration.Vibrate(30);
     }

@@ -105,7 +105,8 @@ public class Spike_controller : MonoBehaviour, IPointerDownHandler
 			splash.transform.parent = ground.transform;
 			splash.transform.localPosition = new Vector3(splash.transform.localPosition.x, 0, 0);
 		}
-		DOVirtual.DelayedCall(2, delegate { LateDestroySplash(); });		
+		GameObject lateSplash = splash;
+		DOVirtual.DelayedCall(2, delegate { LateDestroySplash(lateSplash); });		
 	}
 
 	public void DestroyPole()
@@ -118,10 +119,11 @@ public class Spike_controller : MonoBehaviour, IPointerDownHandler
 		gameObject.GetComponent<PoolObject>().ReturnToPool();
 		splash = PoolManager.GetObject("BrownCloud", posSplash.position);
 		splash.transform.parent = ground.transform;
-		DOVirtual.DelayedCall(2, delegate { LateDestroySplash(); });		
+		GameObject lateSplash = splash;
+		DOVirtual.DelayedCall(2, delegate { LateDestroySplash(lateSplash); });		
 	}
 
-	void LateDestroySplash() {
+	void LateDestroySplash(GameObject splash) {
 		GameObject mainPool = GameObject.FindGameObjectWithTag("MainPool");
 		splash.transform.parent = mainPool.transform;
 		splash.GetComponent<PoolObject>().ReturnToPool();

@@ -87,10 +87,11 @@ public class StrikeBallController : MonoBehaviour, IPointerDownHandler
 			splash.transform.parent = ground.transform;
 			splash.transform.localPosition = new Vector3(splash.transform.localPosition.x, 0, 0);
 		}
-		DOVirtual.DelayedCall(2, delegate { LateDestroySplash(); });		
+		GameObject lateSplash = splash;
+		DOVirtual.DelayedCall(2, delegate { LateDestroySplash(lateSplash); });		
 	}
 
-	void LateDestroySplash() {
+	void LateDestroySplash(GameObject splash) {
 		GameObject mainPool = GameObject.FindGameObjectWithTag("MainPool");		
 		splash.transform.parent = mainPool.transform;
 		splash.GetComponent<PoolObject>().ReturnToPool();
@@ -146,7 +147,8 @@ public class StrikeBallController : MonoBehaviour, IPointerDownHandler
 	public void FallStrikeBall(Transform stopPos)
 	{
 		float rndScrikeBall = UnityEngine.Random.Range(maxVal, minVal);
-		transf.DOMove((stopPos.position * rndScrikeBall), 3).OnComplete(() =>
+		// the spread is in hundredths of a unit: the ball stops up to half a unit left or right of stopPos
+		transf.DOMove((stopPos.position + Vector3.right * rndScrikeBall / 100f), 3).OnComplete(() =>
 		{
 			animator.SetTrigger("Move");
 			DOVirtual.DelayedCall(0f, delegate { AddForceStrikeBall();});			

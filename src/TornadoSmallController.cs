@@ -12,6 +12,7 @@ public class TornadoSmallController : MonoBehaviour, IPointerDownHandler
     Transform transf;
     GameObject splash;
     Transform posSplash;
+    Tween destroyTimer;
 
     // Use this for initialization
     void Start()
@@ -30,7 +31,7 @@ public class TornadoSmallController : MonoBehaviour, IPointerDownHandler
 
     private void DelayedDestroy()
     {
-        DG.Tweening.DOVirtual.DelayedCall(20.0f, () =>
+        destroyTimer = DG.Tweening.DOVirtual.DelayedCall(20.0f, () =>
         {
             DestroyTornado(true);
         });
@@ -46,6 +47,8 @@ public class TornadoSmallController : MonoBehaviour, IPointerDownHandler
 
     public void DestroyTornado()
     {
+        // A tap ends the 20-second timer, so it cannot pool this tornado again once it is reused.
+        destroyTimer.Kill();
         posSplash = gameObject.transform;
 
         GameObject gamePool = GameObject.FindGameObjectWithTag("MainPool");
@@ -56,9 +59,10 @@ public class TornadoSmallController : MonoBehaviour, IPointerDownHandler
         gameObject.GetComponent<PoolObject>().ReturnToPool();
 
         splash = PoolManager.GetObject("TornadoCrash", posSplash.position);
+        GameObject lateSplash = splash;
         DG.Tweening.DOVirtual.DelayedCall(1.14f, () =>
         {
-            LateDestroySplash();
+            LateDestroySplash(lateSplash);
         });
     }
 
@@ -74,7 +78,7 @@ public class TornadoSmallController : MonoBehaviour, IPointerDownHandler
         gameObject.GetComponent<PoolObject>().ReturnToPool();
     }
 
-    void LateDestroySplash()
+    void LateDestroySplash(GameObject splash)
     {
         // The crash effect was never reparented, so it is only deactivated.
         splash.GetComponent<PoolObject>().ReturnToPool();

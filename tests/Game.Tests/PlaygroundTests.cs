@@ -86,12 +86,41 @@ public class PlaygroundTests
     public void Job1_ASlimedLampTappedIsCleaned()
     {
         using var p = Start(Scenes.Playground_Slime, Bosses.SlimeMonster);
+        foreach (var post in Engine.Objects.Where(o => o.name == "LampPostSlime")) post.AddComponent<SpriteRenderer>(); // the post draws too
         Until(() => OnScreen("LampSlime"), 40);
         var lamp = Target("LampSlime").transform.parent.GetComponent<LampPostSlime>();
         p.Do("tap LampSlime");
         Assert.False(lamp.SlimeElements[0].activeSelf);
         Assert.True(lamp.LightElements[0].activeSelf);
         Assert.True(lamp.greenSplash.activeSelf);
+        Until(() => !lamp.gameObject.activeSelf, 10); // back to the pool once it has left the screen
+    }
+
+    // A pooled slime ball that bursts again within two seconds: both of its splashes go back to the pool.
+    [Fact]
+    public void ABallReusedAndBurstAgainLeavesNoSplash()
+    {
+        using var p = Start(Scenes.Playground_Slime, Bosses.SlimeMonster);
+        for (int i = 0; i < 2; i++)
+        {
+            PoolManager.GetObject("SlimeBall", new Vector3(0, 2, 0));
+            p.Do("wait 0.1", "tap SlimeBall");
+        }
+        p.Do("wait 2.5");
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "SlimeCloud" && o.activeInHierarchy);
+    }
+
+    // A tapped small tornado that comes back from the pool is not pooled by the 20-second timer of its first use.
+    [Fact]
+    public void ATappedTornadoReusedStays()
+    {
+        using var p = Start(Scenes.PlayGround_Tornado, Bosses.TornadoMonster);
+        var tornado = PoolManager.GetObject("TornadoSmall", new Vector3(0, 2, 0));
+        p.Do("wait 0.1", "tap TornadoSmall");
+        Assert.False(tornado.activeSelf);
+        Assert.Same(tornado, PoolManager.GetObject("TornadoSmall", new Vector3(30, 0, 0)));
+        p.Do("wait 21");
+        Assert.True(tornado.activeSelf);
     }
 
     [Theory]
@@ -158,5 +187,16 @@ public class PlaygroundTests
         }
         Assert.Equal(new[] { 3f, 6, 9, 12 }, strikes.Select(t => (float)Math.Round(t)).ToArray());
         Assert.Equal(new[] { 3f, 13 }, balls.Select(t => (float)Math.Round(t)).ToArray());
+    }
+
+    // The strike ball falls to its stop position, wherever that stands, before it is thrown.
+    [Fact]
+    public void TheStrikeBallStopsAtItsStopPosition()
+    {
+        using var p = Start(Scenes.PlayGround_Cloud, Bosses.CloudMonster);
+        var stop = Play.Find("StrikeBallStop").transform;
+        stop.position = new Vector3(2, 1, 0);
+        p.Do("wait 5.9");
+        Assert.Contains(Engine.Objects, o => o.name == "StrikeBall" && o.activeInHierarchy && Vector3.Distance(o.transform.position, stop.position) < 0.6f);
     }
 }
