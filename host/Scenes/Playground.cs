@@ -181,7 +181,8 @@ public static partial class SceneBuilder
     }
 
     // A lamp post: the post (trigger for the slime monster) and its head ("Lamp", slimed by small balls); the
-    // slimed one also has the slime to tap, the light and the green splash. No renderer on the post itself.
+    // slimed one also has the slime to tap, the light and the green splash, and draws, so that it is pooled
+    // once it has left the view.
     static GameObject PlaygroundLamp(string name)
     {
         var lamp = Obj(name);
@@ -191,6 +192,7 @@ public static partial class SceneBuilder
         box.isTrigger = true;
         Sprite("Lamp", 0, 1.6f, lamp.transform).tag = "Lamp";
         if (name == "LampPostFree") { lamp.AddComponent<LampPostFree>(); return lamp; }
+        lamp.AddComponent<SpriteRenderer>();
         var post = lamp.AddComponent<LampPostSlime>();
         var slime = Sprite("LampSlime", 0, 1, lamp.transform, 1.2f);
         slime.AddComponent<SlimeLamp_controller>();

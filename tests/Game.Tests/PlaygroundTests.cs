@@ -86,7 +86,6 @@ public class PlaygroundTests
     public void Job1_ASlimedLampTappedIsCleaned()
     {
         using var p = Start(Scenes.Playground_Slime, Bosses.SlimeMonster);
-        foreach (var post in Engine.Objects.Where(o => o.name == "LampPostSlime")) post.AddComponent<SpriteRenderer>(); // the post draws too
         Until(() => OnScreen("LampSlime"), 40);
         var lamp = Target("LampSlime").transform.parent.GetComponent<LampPostSlime>();
         p.Do("tap LampSlime");
