@@ -24,8 +24,6 @@ public abstract class AHeroRoadController : MonoBehaviour
     private float maxLocalPosY = 3.81f;
     private float minLocalPosY = -4.36f;
     protected bool swiped;
-    GameObject waterSplash;
-    GameObject explosion;
     Animator anim;
     PolygonCollider2D coll;
     Transform startLocalPosition;
@@ -154,8 +152,8 @@ public abstract class AHeroRoadController : MonoBehaviour
     {
         if (Y > 1.96f)
             Y = 1.96f;
-        if (Y < -2.5f)
-            Y = -2.5f;
+        if (Y < -2.84f)
+            Y = -2.84f;
 
         transform.DOMoveY(Y, 1, false).SetEase(Ease.OutBack);
     }
@@ -250,11 +248,6 @@ public abstract class AHeroRoadController : MonoBehaviour
             {
                 GotInHole();
             }
-
-            if (GotInHole != null)
-            {
-                GotInHole();
-            }
             DOVirtual.DelayedCall(3, () =>
             {
                 collision.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
@@ -280,7 +273,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             collision.gameObject.GetComponent<BucklerController>().Destroy();
             if (GotInObsticle != null)
                 GotInObsticle();
-            explosion = PoolManager.GetObject("ComicExplosion", collision.gameObject.transform.localPosition);
+            GameObject explosion = PoolManager.GetObject("ComicExplosion", collision.gameObject.transform.localPosition);
             DOVirtual.DelayedCall(1, () =>
             {
                 if (SpeadNormalized != null)
@@ -308,7 +301,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             collision.gameObject.GetComponent<BucklerController>().Destroy();
             if (GotInObsticle != null)
                 GotInObsticle();
-            explosion = PoolManager.GetObject("ExplosionText", collision.gameObject.transform.localPosition);
+            GameObject explosion = PoolManager.GetObject("ExplosionText", collision.gameObject.transform.localPosition);
             DOVirtual.DelayedCall(1, () =>
             {
                 if (SpeadNormalized != null)
@@ -345,7 +338,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             }
             if (GotInObsticle != null)
                 GotInObsticle();
-            waterSplash = PoolManager.GetObject("WaterSplash", collision.gameObject.transform.position);
+            GameObject waterSplash = PoolManager.GetObject("WaterSplash", collision.gameObject.transform.position);
             DOVirtual.DelayedCall(2, () =>
             {
                 waterSplash.gameObject.GetComponent<PoolObject>().ReturnToPool();
@@ -361,7 +354,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             {
                 GotInBalloon();
             }
-            explosion = PoolManager.GetObject("ComicExplosion", collision.gameObject.transform.localPosition);
+            GameObject explosion = PoolManager.GetObject("ComicExplosion", collision.gameObject.transform.localPosition);
             DOVirtual.DelayedCall(1, () =>
             {
                 if (SpeadNormalized != null)
@@ -389,7 +382,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             {
                 GotInPlane();
             }
-            explosion = PoolManager.GetObject("ComicExplosion", collision.gameObject.transform.localPosition);
+            GameObject explosion = PoolManager.GetObject("ComicExplosion", collision.gameObject.transform.localPosition);
             DOVirtual.DelayedCall(1, () =>
             {
                 if (SpeadNormalized != null)

@@ -10,7 +10,7 @@ public class CrowController : AObsticle {
     public override void Start () {
         animBird = gameObject.GetComponentInChildren<Animator>();
         transf = gameObject.GetComponent<Transform>();
-        transf.rotation = new Quaternion(0,0,0,0);
+        transf.rotation = Quaternion.identity;
         Invoke("Destroy",5);
     }
 

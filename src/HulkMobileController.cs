@@ -87,8 +87,8 @@ public class HulkMobileController : AHeroRoadController
         if (Y > 2.6f)
             Y = 2.6f;
 
-        if (Y < -2.1)
-            Y = -2.1f;
+        if (Y < -2.3)
+            Y = -2.3f;
 
         transform.DOMoveY(Y, 1).SetEase(Ease.InOutCirc);
     }

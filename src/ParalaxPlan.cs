@@ -67,9 +67,8 @@ public class ParalaxPlan : MonoBehaviour {
 		public void MoveBackground(Vector2 shift, Vector2 CamPos, float max_paralax){            
 			// move at focus position
 			tmpV3 = BackgroundGroup.position;
-			// With secondPlanParalax 2 and a shift of 0.04, the group moves 0.08 plus Offset.x to
-			// the left.
-			if (shift.x > 0) tmpV3.x -= shift.x * secondPlanParalax + Offset.x;	/* Сдвиг по X */
+			// With secondPlanParalax 2 and a shift of 0.04, the group moves 0.08 to the left.
+			if (shift.x > 0) tmpV3.x -= shift.x * secondPlanParalax;	/* Сдвиг по X */
 
 			// With a ratio of 1/2, y_max_shift 3 and shift.y 0, the group sits 1.5 above camera
 			// height plus Offset.y.
@@ -83,7 +82,7 @@ public class ParalaxPlan : MonoBehaviour {
 		public void MoveBackgroundBack(Vector2 shift, Vector2 CamPos, float max_paralax){            
 			// move at focus position
 			tmpV3 = BackgroundGroup.position;
-			if (shift.x < 0) tmpV3.x -= shift.x * secondPlanParalax + Offset.x;
+			if (shift.x < 0) tmpV3.x -= shift.x * secondPlanParalax;
 
 			tmpV3.y = CamPos.y + Offset.y + (1-secondPlanParalax/max_paralax) * (1-shift.y)*y_max_shift;
 			BackgroundGroup.position = tmpV3;
@@ -98,7 +97,7 @@ public class ParalaxPlan : MonoBehaviour {
 				// 3 tiles and a step of 20, it jumps from local x 0 to 60.
 				if (BacksT[ActiveBackground].position.x < LeftBound){ 
 					tmpV3 = BacksT[ActiveBackground].localPosition; 
-					tmpV3.x += SpriteShift * BacksT.Length; 
+					tmpV3.x += (SpriteShift + Overlap) * BacksT.Length; 
 					BacksT[ActiveBackground].localPosition = tmpV3;					
 					BacksSR[ActiveBackground].sprite = Sprites[ActiveSprite];
 					SpawnDecoration();

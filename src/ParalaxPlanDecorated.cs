@@ -102,6 +102,8 @@ public class ParalaxPlanDecorated : ParalaxPlan
                                       }
                                   }
                         }
+                        if (prefab == null)
+                            prefab = DecPrefab[Random.Range(0, DecPrefab.Length)];
                         DecObjects[current_background].Add(CreateDecoration(prefab, BackgroundDecPos[ActiveSprite].Positions[i], current_background));
                     }
                 }

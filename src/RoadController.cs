@@ -124,6 +124,11 @@ public partial class RoadController : MonoBehaviour
         AudioController.PauseTween -= PauseAllTweens;
     }
 
+    private void OnDestroy()
+    {
+        AHeroRoadController.StartSwipe -= On_StartSwipe;
+    }
+
     #endregion
 
     private void On_StartSwipe()
@@ -295,27 +300,27 @@ public partial class RoadController : MonoBehaviour
 
     void BurnOff()
     {
-        panelBurn.color = new Color(0, 170, 255, 0);
+        panelBurn.color = new Color(0, 170 / 255f, 1f, 0);
     }
 
     void BurnBlue()
     {
-        panelBurn.color = new Color(0, 170, 255, 0.5f);
+        panelBurn.color = new Color(0, 170 / 255f, 1f, 0.5f);
     }
 
     void BurnGray()
     {
-        panelBurn.color = new Color(56, 56, 56, 0.5f);
+        panelBurn.color = new Color(56 / 255f, 56 / 255f, 56 / 255f, 0.5f);
     }
 
     void BurnRed()
     {
-        panelBurn.color = new Color(255, 0, 0, 0.5f);
+        panelBurn.color = new Color(1f, 0, 0, 0.5f);
     }
 
     void BurnOrange()
     {
-        panelBurn.color = new Color(255, 234, 0, 0.5f);
+        panelBurn.color = new Color(1f, 234 / 255f, 0, 0.5f);
     }
 
     void BurnGreen()

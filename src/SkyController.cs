@@ -148,6 +148,11 @@ public partial class SkyController : MonoBehaviour
         AudioController.PauseTween -= PauseAllTweens;
     }
 
+    private void OnDestroy()
+    {
+        AHeroRoadController.StartSwipe -= On_StartSwipe;
+    }
+
     private void On_StartSwipe()
     {
         AHeroRoadController.StartSwipe -= On_StartSwipe;
@@ -313,32 +318,32 @@ public partial class SkyController : MonoBehaviour
 
     private void BurnOff()
     {
-        panelBurn.color = new Color(0, 170, 255, 0);
+        panelBurn.color = new Color(0, 170 / 255f, 1f, 0);
     }
 
     private void BurnViolet()
     {
-        panelBurn.color = new Color(80, 0, 150, 0.5f);
+        panelBurn.color = new Color(80 / 255f, 0, 150 / 255f, 0.5f);
     }
 
     private void BurnBlue()
     {
-        panelBurn.color = new Color(0, 170, 255, 0.5f);
+        panelBurn.color = new Color(0, 170 / 255f, 1f, 0.5f);
     }
 
     private void BurnGray()
     {
-        panelBurn.color = new Color(56, 56, 56, 0.5f);
+        panelBurn.color = new Color(56 / 255f, 56 / 255f, 56 / 255f, 0.5f);
     }
 
     private void BurnRed()
     {
-        panelBurn.color = new Color(255, 0, 0, 0.5f);
+        panelBurn.color = new Color(1f, 0, 0, 0.5f);
     }
 
     private void BurnOrange()
     {
-        panelBurn.color = new Color(255, 234, 0, 0.5f);
+        panelBurn.color = new Color(1f, 234 / 255f, 0, 0.5f);
     }
 
     private void BurnGreen()

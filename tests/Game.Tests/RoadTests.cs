@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using OBTAVEL_Prototype;
@@ -136,13 +137,73 @@ public class RoadTests
         bool road = hero == Heroes.HippaBetman || hero == Heroes.HippaHulk;
         using (var p = Start(hero, road ? Scenes.Road : Scenes.Sky, false))
         {
+            int holes = 0;
+            AHeroRoadController.CallBack hole = () => holes++;
+            AHeroRoadController.GotInHole += hole;
             for (int i = 0; i < 2; i++) Assert.InRange(Hit(road ? "Hole" : "Balloon", out _), -0.11f, -0.09f);
+            AHeroRoadController.GotInHole -= hole;
+            Assert.Equal(road ? 2 : 0, holes); // one GotInHole a hole
             p.Do("wait 3");
             int from = p.Output.Length;
             Assert.InRange(Hit(obstacle, out float after), change - 0.01f, change + 0.01f);
             Assert.Contains("sound: " + sound, p.Output.Substring(from));
             Assert.Equal(speed, after);
             p.Do("hold Lane2 0.1", "wait 3.5"); // the tutorial ends: its listener leaves AHeroRoadController.StartSwipe
+        }
+    }
+
+    // Two bucklers and two puddles in quick succession: each explosion and splash goes back to its pool.
+    [Fact]
+    public void QuickHitsReturnEachEffect()
+    {
+        using (var p = Start(Heroes.HippaBetman, Scenes.Road, false))
+        {
+            foreach (var o in new[] { "Buckler", "Buckler", "Water", "Water" }) Assert.True(Hit(o, out _) < 0);
+            p.Do("wait 3");
+            Assert.DoesNotContain(Engine.Objects, g => g.activeInHierarchy && (g.name.StartsWith("ComicExplosion") || g.name.StartsWith("WaterSplash")));
+        }
+    }
+
+    // Home during the road's tutorial, then the sky's: its first touch starts the sky alone.
+    [Fact]
+    public void LeavingTheTutorialLeavesNoListener()
+    {
+        using (var p = Start(Heroes.HippaBetman, Scenes.Road, false))
+        {
+            p.Do("wait 2", "tap HomeButton", "wait 1");
+            C_Game_Controller.Instance.currentHero = Heroes.SuperHippa;
+            SceneLoader.Instance.SwitchToScene(Scenes.Sky);
+            var o = p.Do("wait 2", "hold Lane2 0.5", "wait 8");
+            Assert.Contains("sound: hp - 52", o);
+            Assert.DoesNotContain("hp - 40", o);
+            Assert.False(C_Game_Controller.Instance.trainRoadDone);
+        }
+    }
+
+    // A decorated layer placed at an offset: it moves by its share of the shift alone, each tile gets a
+    // decoration from the layer's prefabs, and a tile past the left edge goes one step after the last.
+    [Fact]
+    public void DecoratedLayerScrollsAndWrapsInStep()
+    {
+        using (new Play(boot: false))
+        {
+            Engine.Reset();
+            var plan = new GameObject("Plan").AddComponent<ParalaxPlanDecorated>();
+            var tile = new Sprite { name = "Tile", bounds = new Bounds(Vector3.zero, new Vector3(10, 1, 0)) };
+            plan.BackgroundGroup = plan.transform;
+            plan.Offset = new Vector2(2, 0);
+            plan.Decor = true;
+            plan.Sprites = new[] { tile };
+            plan.BacksSR = Enumerable.Range(0, 3).Select(i => new GameObject("Tile" + i).AddComponent<SpriteRenderer>()).ToArray();
+            plan.BacksT = plan.BacksSR.Select(r => { r.sprite = tile; r.transform.SetParent(plan.transform); return r.transform; }).ToArray();
+            plan.BackgroundDecPos = new List<ParalaxPlanDecorated.BackDecorPos> { new ParalaxPlanDecorated.BackDecorPos(new[] { Vector2.zero }) };
+            plan.DecPrefab = new[] { new GameObject("Bush") };
+            plan.DecPrefabFixed = new ParalaxPlanDecorated.BackDecorFixed[0];
+            plan.Init(Vector2.zero, 10);
+            for (int i = 0; i < 13; i++) plan.MoveBackground(Vector2.right, Vector2.zero, 2);
+            Assert.Equal(-24, plan.transform.position.x);
+            Assert.Equal(new[] { 99f, 33, 66 }, plan.BacksT.Select(t => t.localPosition.x));
+            Assert.Equal(1, plan.BacksT[1].childCount);
         }
     }
 
