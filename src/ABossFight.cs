@@ -112,7 +112,7 @@ public class ABossFight : MonoBehaviour
             AudioController.SetMusicVolume(0f);
         }
 
-        DOVirtual.DelayedCall(sound.length,
+        DOVirtual.DelayedCall(sound != null ? sound.length : 0f,
             (() =>
             {
                 BossAnim.SetBool("SpeakStop", true);

@@ -72,6 +72,7 @@ public class AllFightController : MonoBehaviour
 
     private bool canMoveBoss = true;
     private bool hand = true;
+    private Tween bossLoop;
 
     public static AllFightController Instance
     {
@@ -143,6 +144,11 @@ public class AllFightController : MonoBehaviour
         C_MainBoss.CreateM -= GenerateBoses;
         AAllFightBossController.ShootInBoss -= CheckScalledColoursOff;
         GoToSceneButton.GoToIntroPressed -= StopDotweenAction;
+    }
+
+    void OnDestroy()
+    {
+        DropPesonResiverAllFight.StandInPosition -= HandOff;
     }
 
     void CheckScalledColours()
@@ -310,7 +316,7 @@ public class AllFightController : MonoBehaviour
         SetBOSSInPos(randPos);
         CheckScalledColours();
 
-        DOVirtual.DelayedCall(1.5f,
+        bossLoop = DOVirtual.DelayedCall(1.5f,
                                () =>
                                {
                                    SetBOSSInPos(randPos);
@@ -498,6 +504,8 @@ public class AllFightController : MonoBehaviour
     {
         canMoveBoss = false;
         CancelInvoke();
+        if (bossLoop != null)
+            bossLoop.Kill();
     }
 
     void StopDotweenAction()

@@ -11,7 +11,7 @@ public class BalloonCenter : MonoBehaviour {
 
     private void Init() {
         if (Center && _rigidbody) {
-            _rigidbody.centerOfMass = Center.position;
+            _rigidbody.centerOfMass = _rigidbody.transform.InverseTransformPoint(Center.position);
         }
     }
 

@@ -66,7 +66,7 @@ public class BalloonController : MonoBehaviour
     private void PoofEffect(Vector3 pos)
     {
         // random particles
-        int index = UnityEngine.Random.Range(0, PoofParticles.Length - 1);
+        int index = UnityEngine.Random.Range(0, PoofParticles.Length);
 
         // seeking to find the particle that is not playing
         int count = 0;

@@ -131,6 +131,7 @@ public class BatmanHiroFight : AHeroFight
     {
         timer = 0;
         startTimer = false;
+        canReturn = false;
     }
 
     private void StartTimer()

@@ -7,7 +7,7 @@ public class BulletAllFight : MonoBehaviour
     private Rigidbody2D rb;
 
     // Use this for initialization
-    void Start()
+    void OnEnable()
     {
         // delayed return to pool
         DOVirtual.DelayedCall(3, () => { Destroy(); }, true);

@@ -78,6 +78,7 @@ public class CloudMonster_fight_controller : ABossFight
 
     private void StopLighting()
     {
+        CancelInvoke("DelayedStopStream");
         Fight_Controller.isStreamActive = false;
         if (StreamLightingStop != null)
             StreamLightingStop();

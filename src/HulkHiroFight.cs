@@ -125,6 +125,7 @@ public class HulkHiroFight : AHeroFight
     {
         timer = 0;
         startTimer = false;
+        canReturn = false;
     }
 
     private void StartTimer()

@@ -128,6 +128,7 @@ public class IronManHiroFight : AHeroFight
     {
         timer = 0;
         startTimer = false;
+        canReturn = false;
     }
 
     private void StartTimer()

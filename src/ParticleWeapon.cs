@@ -13,6 +13,7 @@ public class ParticleWeapon : MonoBehaviour {
     private Transform target; /* Цель для атаки*/
     private LineRenderer line; /* Луч атаки, если это луч */
     private bool Active; /* Активность атаки */
+    private Tween stop;
     
     public void Activate(Transform _destanation, float delay) {
         gameObject.gameObject.SetActive(true); /* Активация геймобъекта */
@@ -31,9 +32,10 @@ public class ParticleWeapon : MonoBehaviour {
                 line.SetPosition(1, endPos); /* Задаётся растояние луча */
                 line.enabled = true; /* Луч включается */
             }
-            // Each call schedules its own stop, so a stop still pending from an earlier call ends
-            // a later activation early.
-            DOVirtual.DelayedCall(delay, () => /* Происходит затримка */
+            // A stop still pending from an earlier call is dropped, so it can't end this one early.
+            if (stop != null)
+                stop.Kill();
+            stop = DOVirtual.DelayedCall(delay, () => /* Происходит затримка */
             {
                 Active = false; /* Атака выключается */
                 if (line != null) { /* Если луч есть он выключается */

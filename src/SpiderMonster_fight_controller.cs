@@ -18,7 +18,7 @@ public class SpiderMonster_fight_controller : ABossFight
 						positionSplash = this.gameObject.transform;
 				} else {
 						web.SetActive (false);
-						web.gameObject.GetComponentInChildren<Animator> ().enabled = false;
+						web.gameObject.GetComponentInChildren<Animator> (true).enabled = false;
 				}
 		}
 

@@ -84,6 +84,7 @@ public class SuperManHiroFight : AHeroFight
     {
         timer = 0;
         startTimer = false;
+        canReturn = false;
     }
 
     public override void SetDestroyAll()

@@ -141,6 +141,7 @@ public static partial class SceneBuilder
             // The web's clip carries it to the hero and calls ShotInHero at its end.
             spider.web = Obj("SpiderWeb", -10, -1, go.transform, false);
             spider.web.AddComponent<webMoved>();
+            spider.web.AddComponent<Animator>();
             spider.web.AddComponent<FightClip>().Set(2, "ShotInHero");
         }
         if (boss is CloudMonster_fight_controller cloud)

@@ -141,6 +141,15 @@ public class AllFightTests
             Assert.False(Fight.Hand.gameObject.activeSelf);
             Assert.True(C_Game_Controller.Instance.trainAllFightDone);
         }
+        using (var p = Start(trained: false))
+        {
+            // Left before the first drop, then back: the right hero's drop gets no "wrong hero" line.
+            p.Do("wait 20.5", "tap HomeButton", "wait 1");
+            SceneLoader.Instance.SwitchToScene(Scenes.AllFight);
+            p.Do("wait 20.5");
+            var first = Monsters[0];
+            Assert.DoesNotContain("hp - 58", p.Do($"drag {Beats(first.tag)} Slot{Lane(first)}"));
+        }
     }
 
     [Fact]
@@ -161,6 +170,32 @@ public class AllFightTests
                 Assert.Equal(bar + 0.02f, Bar, 3);
             }
             Assert.DoesNotContain("exception:", p.Output);
+        }
+    }
+
+    // A countdown run out before the hero's first kill does not send him back at once after it.
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void AfterAKillTheHeroStillWaitsBeforeGoingBack(int team)
+    {
+        using (var p = Start())
+        {
+            Play.Find("Boss").SetActive(false);
+            p.Do("wait 20.5", $"drag {Tokens[team]} Slot1");
+            var at = Play.Find("Slot1").transform.position;
+            UnityEngine.Object.Instantiate(Fight.bosses[(team + 1) % 5]).transform.position = at + new Vector3(16, 0);
+            p.Do("wait 2");
+            var target = UnityEngine.Object.Instantiate(Fight.bosses[team]);
+            target.transform.position = at + new Vector3(12, 0);
+            for (int i = 0; i < 60 && target != null; i++) p.Do("wait 0.1");
+            p.Do("wait 0.5");
+            Assert.False(OnShelf(Tokens[team]));
+            p.Do("wait 1.5");
+            Assert.True(OnShelf(Tokens[team]));
         }
     }
 
@@ -196,10 +231,13 @@ public class AllFightTests
             Action kill = () => UnityEngine.Object.Instantiate(Fight.bosses[0]).GetComponent<AAllFightBossController>().DestroyFromHero();
             kill();
             Assert.Equal(0.52f, Bar, 3);
+            p.Do("wait 25");
             Fight.Health.fillAmount = 1;
             kill();
             Assert.DoesNotContain("sound: fireworks", p.Do("wait 0.9"));
             Assert.Contains("sound: fireworks", p.Do("wait 0.2"));
+            p.Do("wait 7"); // the boss's round stopped with the fight: no token starts to pulse again
+            Assert.DoesNotContain(Fight.colours, c => c.GetComponent<ColourController>().startTimerScale);
         }
         using (var p = Start())
         {

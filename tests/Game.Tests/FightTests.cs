@@ -67,12 +67,16 @@ public class FightTests
             Assert.Contains(Engine.Objects, o => o.activeInHierarchy && o.name.StartsWith("Family_"));
             Assert.Null(Play.Find("SpiderMonster"));
             Assert.True(Engine.Objects.Count(o => o.activeInHierarchy && o.name == "Balloon(Clone)") >= 15);
+            // Each balloon's centre of mass on its body.
+            Assert.All(Engine.Objects.Where(o => o.activeInHierarchy && o.name == "Balloon(Clone)"), b => Assert.Equal(0, b.GetComponent<Rigidbody2D>().centerOfMass.magnitude, 3));
 
             var pops = p.Do("tap Balloon(Clone)", "wait 0.3", "tap Balloon(Clone)", "wait 0.3", "tap Balloon(Clone)", "wait 0.3");
             int popped = pops.Split('\n').Count(l => l.StartsWith("sound: BalloonPop"));
             Assert.True(popped >= 3);
             Assert.Equal(popped.ToString(), Play.Find("BalloonCount").GetComponent<Text>().text);
             Assert.Contains("scene: DressOff", p.Do("wait 8"));
+            SceneLoader.Instance.SwitchToScene(Scenes.Fight_Spider); // the won fight once more
+            Assert.DoesNotContain("exception", p.Do("wait 1"));
         }
     }
 
@@ -201,6 +205,12 @@ public class FightTests
             Assert.True(cloud == null);
             Assert.DoesNotContain("hit-electric-remade", o);
             Assert.False(Fight_Controller.isStreamActive);
+            // Tapped while its lightning runs: the lightning the pool hands out next is not stopped.
+            for (int i = 0; i < 120 && !Fight_Controller.isStreamActive; i++) p.Do("wait 0.5");
+            p.Do("tap SmallCloud(Clone)");
+            var lighting = PoolManager.GetObject("Lighting", Vector3.zero);
+            p.Do("wait 3");
+            Assert.True(lighting.activeSelf);
         }
     }
 }
