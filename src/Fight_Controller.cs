@@ -272,7 +272,7 @@ public class Fight_Controller : MonoBehaviour {
 
     private void BossWinBlock()
     {
-        if (BossWin != null)
+        if (BossWin != null && !level_finished)
         {
             UIController.Instance.ShowPlaygroundGUI(false);
             C_Game_Controller.Instance.boss_is_win = true;
@@ -283,7 +283,7 @@ public class Fight_Controller : MonoBehaviour {
 
     private void HeroWinBlock()
     {
-        if (HeroWin != null)
+        if (HeroWin != null && !level_finished)
         {
             C_Game_Controller.Instance.countWin++;
             HeroWin();

@@ -223,7 +223,7 @@ namespace DG.Tweening
             return n;
         }
 
-        static bool Is(Tween t, object o) => o != null && (o.Equals(t.id) || ReferenceEquals(o, t.target));
+        static bool Is(Tween t, object o) => o != null && ((t.id != null && o.Equals(t.id)) || ReferenceEquals(o, t.target));
 
         public static Sequence Sequence() => new Sequence();
         public static int KillAll(bool complete = false) => Each(t => true, t => t.Kill(complete));

@@ -1,5 +1,6 @@
 // The boss fights (issue 8): a win and a loss played through the host, then the health rules and end branches.
 using System.Linq;
+using System.Text.RegularExpressions;
 using OBTAVEL_Prototype;
 using UnityEngine;
 using UnityEngine.UI;
@@ -155,6 +156,16 @@ public class FightTests
             p.Do("wait 0.1");
             Assert.Equal(11.25f, bar.position.x);
             Assert.Equal(0.5f, Health);
+            bar.position = new Vector3(0.5f, bar.position.y);
+            int from = p.Output.Length;
+            for (int i = 0; i < 2; i++)
+            {
+                PoolManager.GetObject("Strike", Play.Find("SuperHippa").transform.position);
+                p.Do("wait 0.1");
+            }
+            Assert.True(Game.boss_is_win);
+            p.Do("wait 5");
+            Assert.Single(Regex.Matches(p.Output.Substring(from), "sound: b-4")); // the boss wins once
         }
     }
 
