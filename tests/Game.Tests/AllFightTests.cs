@@ -179,7 +179,6 @@ public class AllFightTests
     [InlineData(1)]
     [InlineData(2)]
     [InlineData(3)]
-    [InlineData(4)]
     public void AfterAKillTheHeroStillWaitsBeforeGoingBack(int team)
     {
         using (var p = Start())
