@@ -1,4 +1,4 @@
-// The boss fights (issue 8): a win and a loss played through the host, then the health rules and end branches.
+// The boss fights: a win and a loss played through the host, then the health rules and end branches.
 using System.Linq;
 using System.Text.RegularExpressions;
 using OBTAVEL_Prototype;

@@ -1,4 +1,4 @@
-// Issue 10: pause and save, settings, language, home, more games, weather, the transition debug button,
+// Pause and save, settings, language, home, more games, weather, the transition debug button,
 // the input helpers; rules of GetTimePeriod and RecoverWeatherID.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// The seven playgrounds (issue 7): the threats come at the running hero, taps burst them or make him shoot, a
+// The seven playgrounds: the threats come at the running hero, taps burst them or make him shoot, a
 // threat that reaches him knocks him down, and after 45 s (or GoFightButton at once) the boss fight loads.
 using System;
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ public class PlaygroundTests
     [InlineData(Scenes.PlayGround_Cloud, Bosses.CloudMonster, "StrikeBall", "electric-impulse-remade", "Fight_Cloud")]
     [InlineData(Scenes.Playground_Slime, Bosses.SlimeMonster, "SlimeBall", "slime", "Fight_Slime")]
     [InlineData(Scenes.Playground_Flower, Bosses.FlowerMonster, "Spike", "kolyska", "Fight_Flower")]
-    public void Job1_ThreatsComeTappedOnesBurstAndTheFightLoadsAfter45s(Scenes scene, Bosses boss, string threat, string burst, string fight)
+    public void ThreatsComeTappedOnesBurstAndTheFightLoadsAfter45s(Scenes scene, Bosses boss, string threat, string burst, string fight)
     {
         using var p = Start(scene, boss);
         C_Game_Controller.Instance.trainPlaygroundDone = true;
@@ -56,7 +56,7 @@ public class PlaygroundTests
     }
 
     [Fact]
-    public void Job1_AThreatThatReachesTheHeroKnocksHimDownAndTheBackgroundStopsUntilHeIsUp()
+    public void AThreatThatReachesTheHeroKnocksHimDownAndTheBackgroundStopsUntilHeIsUp()
     {
         using var p = Start(Scenes.Playground_Flower, Bosses.FlowerMonster);
         Until(() => p.Output.Contains("sound: padaet 1"), 20);
@@ -69,7 +69,7 @@ public class PlaygroundTests
     }
 
     [Fact]
-    public void Job1_TheHeroStopsBeforeAnObstacleAndRunsOnOnceItIsCleared()
+    public void TheHeroStopsBeforeAnObstacleAndRunsOnOnceItIsCleared()
     {
         using var p = Start(Scenes.PlayGround_Spiders, Bosses.SpiderMonster);
         p.Do("wait 2.5");
@@ -83,7 +83,7 @@ public class PlaygroundTests
     }
 
     [Fact]
-    public void Job1_ASlimedLampTappedIsCleaned()
+    public void ASlimedLampTappedIsCleaned()
     {
         using var p = Start(Scenes.Playground_Slime, Bosses.SlimeMonster);
         Until(() => OnScreen("LampSlime"), 40);
@@ -125,14 +125,14 @@ public class PlaygroundTests
     [Theory]
     [InlineData(Scenes.PlayGround_Tornado, Bosses.TornadoMonster, "Fight_Tornado")]
     [InlineData(Scenes.Playground_Flower, Bosses.FlowerMonster, "TrainFight")]
-    public void Job2_GoFightSkipsToTheBossAtOnce(Scenes scene, Bosses boss, string fight)
+    public void GoFightSkipsToTheBossAtOnce(Scenes scene, Bosses boss, string fight)
     {
         using var p = Start(scene, boss);
         Assert.Contains("scene: " + fight, p.Do("wait 1", "tap GoFight"));
     }
 
     [Fact]
-    public void Job3_TheWaterPlaygroundHasTheHeroTheTimerAndTheBossSparks()
+    public void TheWaterPlaygroundHasTheHeroTheTimerAndTheBossSparks()
     {
         using var p = Start(Scenes.PlayGround_Water, Bosses.WaterMonster);
         var o = p.Do("wait 3", "tap WaterMonster", "wait 1");
