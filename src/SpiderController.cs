@@ -56,8 +56,8 @@ public class SpiderController : MonoBehaviour
     private void SetObsticle()
     {
         index++;
-        GameObject Spider = Instantiate(SpiderPrefab) as GameObject;
-        GameObject Web = Instantiate(WebPrefab) as GameObject;
+        GameObject Spider = Instantiate(SpiderPrefab);
+        GameObject Web = Instantiate(WebPrefab);
         Vector3 pos = SpawnPosition.position;
         float scal = Random.Range(0.7f, 0.85f);
         // Example: with 6 s counted since the last large spider, 6 >= 5 keeps a scale of 0.7–0.85
