@@ -49,9 +49,9 @@ public class SuperManPlaneController : AHeroRoadController
         Vector2 mouse = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Vector2 pos = (Vector2)transform.position;
 
-        Vector2 dir = new Vector2(pos.x, mouse.y);
+        Vector2 target = new Vector2(pos.x, mouse.y);
 
-        rb.velocity = new Vector2((dir - (Vector2)transform.position).x, (dir - (Vector2)transform.position).y) * 5;
+        rb.velocity = new Vector2((target - (Vector2)transform.position).x, (target - (Vector2)transform.position).y) * 5;
 
     }
     public override void MoveToRoad(int index)
