@@ -86,20 +86,20 @@ public class TapablePers : MonoBehaviour, IPointerDownHandler
         }
     }
 
-    private void Move(GameObject position)
+    private void Move(GameObject destination)
     {
         C_LevelController.Instance.canDrug = false;
 
-        transform.DOMove(position.transform.position, 1f)
+        transform.DOMove(destination.transform.position, 1f)
                    .OnComplete(() =>
                    {
                        C_LevelController.Instance.canDrug = true;
                        C_LevelController.Instance.canTap = true;
 
-                       position.gameObject.GetComponent<SpriteRenderer>().enabled = false;
+                       destination.gameObject.GetComponent<SpriteRenderer>().enabled = false;
                        sprite.enabled = false;
 
-                       PostEvent(position);
+                       PostEvent(destination);
 
                        itemBeginTapable = null;
                    });

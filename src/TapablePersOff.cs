@@ -81,14 +81,14 @@ public class TapablePersOff : MonoBehaviour, IPointerDownHandler {
 		}
 	}
 	
-	private void Move(GameObject position){
+	private void Move(GameObject destination){
 
-		itemBeginTapable.transform.DOMove(position.transform.position, 0.5f).OnComplete(delegate(){
+		itemBeginTapable.transform.DOMove(destination.transform.position, 0.5f).OnComplete(delegate(){
 			
 			C_LevelControllerOff.Instance.canDrug = true;
 			C_LevelControllerOff.Instance.canTap = true;
 			
-			position.gameObject.GetComponent<SpriteRenderer>().enabled = true;
+			destination.gameObject.GetComponent<SpriteRenderer>().enabled = true;
 
 			sprite.enabled = false;
 			
