@@ -1,7 +1,7 @@
 /*
  * Slides the pause menu in or out. Raising PauseButtonPressed lets PauseManager stop or restart
  * game time and sound; the slide is built after that (so DOTween.PauseAll does not catch it) and
- * runs on unscaled time, ending in ji.
+ * runs on unscaled time, ending in OnSlideFinished.
  */
 using DG.Tweening;
 using UnityEngine;
@@ -14,7 +14,7 @@ public partial class PauseSlider
 			seq.Kill();
 		sliderShown = !sliderShown;
 		isMoving = true;
-		// The fade blocks touches while the menu is open; ji turns its collider off after closing.
+		// The fade blocks touches while the menu is open; OnSlideFinished turns its collider off after closing.
 		if (sliderShown)
 			FadeColl.enabled = true;
 		Fade.enabled = sliderShown;
@@ -24,6 +24,6 @@ public partial class PauseSlider
 		seq = DOTween.Sequence().SetUpdate(true);
 		if (Slider != null)
 			seq.Join(Slider.DOLocalMove(sliderShown ? (Vector3)sliderOffset : Vector3.zero, sliderDeuration).SetEase(Ease.InOutCubic));
-		seq.AppendCallback(ji);
+		seq.AppendCallback(OnSlideFinished);
 	}
 }

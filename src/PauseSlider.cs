@@ -35,7 +35,7 @@ public partial class PauseSlider : MonoBehaviour {
 	/// Runs when a slide ends: it clears the moving flag, turns off the fade's collider once the
 	/// slider is hidden, then notifies listeners.
 	/// </summary>
-	void ji()
+	void OnSlideFinished()
     {
 		isMoving = false;
 
