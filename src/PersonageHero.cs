@@ -5,7 +5,7 @@ public class PersonageHero : MonoBehaviour {
 
 
 	public SpriteRenderer eyes;
-    ShotInBossPlayground coll;
+    ShotInBossPlayground shot;
 
     Animator HeroAnim;
 
@@ -49,7 +49,7 @@ public class PersonageHero : MonoBehaviour {
     void Awake()
 	{
 		Empty = new GameObject("Target Touch FarHit");
-        coll = gameObject.GetComponent<ShotInBossPlayground>();
+        shot = gameObject.GetComponent<ShotInBossPlayground>();
         HeroAnim = GetComponent<Animator>();
     }
     protected virtual void OnEnable()
@@ -162,7 +162,7 @@ public class PersonageHero : MonoBehaviour {
 
 
 		bool trig = false;
-        bool scr = false;
+        bool tornado = false;
         bool light = false;
         if (coll.gameObject.tag.Equals("Luk") || 
 		    coll.gameObject.tag.Equals("Kran") || 
@@ -182,7 +182,7 @@ public class PersonageHero : MonoBehaviour {
         }
         if(coll.gameObject.tag.Equals("TornadoSmall"))
         {
-            scr = true;
+            tornado = true;
 			Vector3 old = gameObject.transform.localPosition;
 			Transform oldParent = gameObject.transform.parent;
             var boxColl = coll.gameObject.GetComponentInChildren<BoxCollider2D>();
@@ -212,15 +212,15 @@ public class PersonageHero : MonoBehaviour {
             if (Spider != null)
                 trig = true;
 		}
-		if (trig && !scr && !light)
+		if (trig && !tornado && !light)
 		{
 			Fall();
 		} 
-        else if (!trig && !light && scr)
+        else if (!trig && !light && tornado)
         {
             FlyInTorn();
         }
-        else if (!trig && light && !scr)
+        else if (!trig && light && !tornado)
         {
             ShutLighting();
         }
@@ -243,8 +243,8 @@ public class PersonageHero : MonoBehaviour {
 
 	bool IsObsticleAhead()
 	{
-		var n1 = 5;
-		for (int i = 0; i < n1; i++) 
+		var rayCount = 5;
+		for (int i = 0; i < rayCount; i++) 
 		{
 			Vector3 startPoint = transform.position + Vector3.up * i;
 			Vector3 endPoint = transform.position + Vector3.right * 4.5f + Vector3.up * i;
@@ -428,7 +428,7 @@ public class PersonageHero : MonoBehaviour {
 
                     }
                     HeroParticleWeapons.Activate(point, delay);
-                    coll.Hit(distAdd);
+                    shot.Hit(distAdd);
                     State = prevS;
                     DOVirtual.DelayedCall(delay, () => { if (eyes) eyes.enabled = false; });
 
@@ -477,7 +477,7 @@ public class PersonageHero : MonoBehaviour {
        
 
     }
-    void jj()
+    void SetInitialized()
     {
             initialized = true;
         if (Initialized != null)
