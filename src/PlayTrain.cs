@@ -13,22 +13,20 @@ public class PlayTrain : MonoBehaviour
         StartCoroutine(StartLevelActions());
     }
 
-    float AAA()
+    float FirstAction()
     {
-        float t = 0;
-       
-        return t;
+        return 0;
     }
 
-    float BBB()
+    float SecondAction()
     {
         return 0;
     }
 
     private void AddFunctionsToChainFirst()
     {
-        _chainOfFuncts.Add(() => AAA());
-        _chainOfFuncts.Add(() => BBB());
+        _chainOfFuncts.Add(() => FirstAction());
+        _chainOfFuncts.Add(() => SecondAction());
     }
 
     protected IEnumerator StartLevelActions()
