@@ -58,15 +58,15 @@ public class Playground_sity_flower : MonoBehaviour
 		AudioController.PlaySound("sliz 3");
 		monsterAnim.SetTrigger("Shot");
 		int rndSpawnPos = UnityEngine.Random.Range(0, 3);
-		spikeBall = PoolManager.GetObject("Spike", spikePosMonster.transform.position);		
-		spikeBall.gameObject.GetComponent<Spike_controller>().AddForceStrikeBall();
+		spike = PoolManager.GetObject("Spike", spikePosMonster.transform.position);		
+		spike.gameObject.GetComponent<Spike_controller>().AddForceStrikeBall();
 	}
 
 	void GenerateSpikeBall()
 	{
 		
-		spike = PoolManager.GetObject("SpikeBall", spikePosSky.transform.position);
-		spike.gameObject.GetComponent<Spike_controller>().FallStrike();
+		spikeBall = PoolManager.GetObject("SpikeBall", spikePosSky.transform.position);
+		spikeBall.gameObject.GetComponent<Spike_controller>().FallStrike();
 	}
 
 	void GeneratePerecotiPole()
