@@ -15,9 +15,9 @@ public class ParalaxPlanDecorated : ParalaxPlan
 
     public override void Release()
     {
-        foreach (List<GameObject> bs in DecObjects)
+        foreach (List<GameObject> decorations in DecObjects)
         {
-            foreach (GameObject go in bs)
+            foreach (GameObject go in decorations)
                 Destroy(go);
         }
         DecObjects.Clear();
@@ -112,7 +112,7 @@ public class ParalaxPlanDecorated : ParalaxPlan
     #region SpawnDec
     public GameObject CreateDecoration(GameObject target,Vector3 pos, int background)
     {
-        GameObject go = Instantiate(target, BacksT[background].position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(target, BacksT[background].position, Quaternion.identity);
         go.transform.SetParent(BacksT[background]);
         pos.z = dec_z_offset;
         go.transform.localPosition = pos;
