@@ -141,8 +141,8 @@ public partial class RoadController : MonoBehaviour
     private GameObject CheckPoint()
     {
         Vector3 myInput = Input.mousePosition;
-        Vector2 a = (Vector2)Camera.main.ScreenToWorldPoint(myInput);
-        Collider2D[] objs = Physics2D.OverlapPointAll(a, 1);
+        Vector2 worldPoint = (Vector2)Camera.main.ScreenToWorldPoint(myInput);
+        Collider2D[] objs = Physics2D.OverlapPointAll(worldPoint, 1);
         GameObject targetObject = null;
         if (objs.Length > 0)
         {
@@ -179,11 +179,11 @@ public partial class RoadController : MonoBehaviour
 
     private void SpawnHero()
     {
-        foreach (var VARIABLE in Heroes)
+        foreach (var heroObject in Heroes)
         {
-            if (VARIABLE.gameObject.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
+            if (heroObject.gameObject.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
-                Hero = VARIABLE;
+                Hero = heroObject;
                 Hero.gameObject.SetActive(true);
             }
         }
@@ -191,33 +191,33 @@ public partial class RoadController : MonoBehaviour
 
     private void SpawnBoss()
     {
-        foreach (var VARIABLE in Bosses)
+        foreach (var bossObject in Bosses)
         {
-            if (VARIABLE.gameObject.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
+            if (bossObject.gameObject.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
             {
-                Boss = VARIABLE;
+                Boss = bossObject;
             }
         }
     }
 
     private void SpawnHeroImage()
     {
-        foreach (var VARIABLE in heroesImage)
+        foreach (var heroSprite in heroesImage)
         {
-            if (VARIABLE.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
+            if (heroSprite.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
-                HeroImage.gameObject.GetComponent<Image>().sprite = VARIABLE;
+                HeroImage.gameObject.GetComponent<Image>().sprite = heroSprite;
             }
         }
     }
 
     private void SpawnBossImage()
     {
-        foreach (var VARIABLE in bossesImage)
+        foreach (var bossSprite in bossesImage)
         {
-            if (VARIABLE.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
+            if (bossSprite.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
             {
-                BossImage.gameObject.GetComponent<Image>().sprite = VARIABLE;
+                BossImage.gameObject.GetComponent<Image>().sprite = bossSprite;
             }
         }
     }
@@ -353,9 +353,9 @@ public partial class RoadController : MonoBehaviour
         AudioController.StopStreamPlayingByName("alarm");
         lightAnim.enabled = false;
         Light.gameObject.transform.localScale = new Vector3(-1, 1, 1);
-        foreach (var VARIABLE in lightSprites)
+        foreach (var sprite in lightSprites)
         {
-            VARIABLE.color = new Color(VARIABLE.color.r, VARIABLE.color.g, VARIABLE.color.b, 0);
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0);
         }
     }
 
@@ -537,9 +537,9 @@ public partial class RoadController : MonoBehaviour
     private void EndSceneWhenTimeEnd()
     {
         C_Game_Controller.Instance.timelEnd = true;
-        foreach (var VARIABLE in objectsToHide)
+        foreach (var obj in objectsToHide)
         {
-            VARIABLE.SetActive(false);
+            obj.SetActive(false);
         }
         DOVirtual.DelayedCall(5, () =>
         {
@@ -552,9 +552,9 @@ public partial class RoadController : MonoBehaviour
     {
         AudioController.PlaySound("hp - 47");
         C_Game_Controller.Instance.fuelEnd = true;
-        foreach (var VARIABLE in objectsToHide)
+        foreach (var obj in objectsToHide)
         {
-            VARIABLE.SetActive(false);
+            obj.SetActive(false);
         }
         if (FuelEnd != null)
         {
