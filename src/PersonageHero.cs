@@ -477,7 +477,7 @@ public class PersonageHero : MonoBehaviour {
        
 
     }
-    void SetInitialized()
+    void jj()
     {
             initialized = true;
         if (Initialized != null)
