@@ -272,36 +272,36 @@ namespace DG.Tweening
         static Tweener To(object target, float duration, Func<Action<float>> startup)
             => new Tweener { target = target, duration = duration, startup = startup };
 
-        static float L(float a, float b, float f) => a + (b - a) * f;
-        static float Sn(float v, bool snap) => snap ? (float)Math.Round(v) : v;
-        static Vector3 L(Vector3 a, Vector3 b, float f, bool snap = false)
-            => new Vector3(Sn(L(a.x, b.x, f), snap), Sn(L(a.y, b.y, f), snap), Sn(L(a.z, b.z, f), snap));
+        static float Lerp(float a, float b, float f) => a + (b - a) * f;
+        static float Snap(float v, bool snap) => snap ? (float)Math.Round(v) : v;
+        static Vector3 Lerp(Vector3 a, Vector3 b, float f, bool snap = false)
+            => new Vector3(Snap(Lerp(a.x, b.x, f), snap), Snap(Lerp(a.y, b.y, f), snap), Snap(Lerp(a.z, b.z, f), snap));
 
         // --- Transform position ---
         public static Tweener DOMove(this Transform tr, Vector3 endValue, float duration, bool snapping = false)
-            => To(tr, duration, () => { var s = tr.position; return f => tr.position = L(s, endValue, f, snapping); });
+            => To(tr, duration, () => { var s = tr.position; return f => tr.position = Lerp(s, endValue, f, snapping); });
 
         public static Tweener DOMoveX(this Transform tr, float endValue, float duration, bool snapping = false)
-            => To(tr, duration, () => { var s = tr.position.x; return f => { var p = tr.position; p.x = Sn(L(s, endValue, f), snapping); tr.position = p; }; });
+            => To(tr, duration, () => { var s = tr.position.x; return f => { var p = tr.position; p.x = Snap(Lerp(s, endValue, f), snapping); tr.position = p; }; });
 
         public static Tweener DOMoveY(this Transform tr, float endValue, float duration, bool snapping = false)
-            => To(tr, duration, () => { var s = tr.position.y; return f => { var p = tr.position; p.y = Sn(L(s, endValue, f), snapping); tr.position = p; }; });
+            => To(tr, duration, () => { var s = tr.position.y; return f => { var p = tr.position; p.y = Snap(Lerp(s, endValue, f), snapping); tr.position = p; }; });
 
         public static Tweener DOLocalMove(this Transform tr, Vector3 endValue, float duration, bool snapping = false)
-            => To(tr, duration, () => { var s = tr.localPosition; return f => tr.localPosition = L(s, endValue, f, snapping); });
+            => To(tr, duration, () => { var s = tr.localPosition; return f => tr.localPosition = Lerp(s, endValue, f, snapping); });
 
         public static Tweener DOLocalMoveX(this Transform tr, float endValue, float duration, bool snapping = false)
-            => To(tr, duration, () => { var s = tr.localPosition.x; return f => { var p = tr.localPosition; p.x = Sn(L(s, endValue, f), snapping); tr.localPosition = p; }; });
+            => To(tr, duration, () => { var s = tr.localPosition.x; return f => { var p = tr.localPosition; p.x = Snap(Lerp(s, endValue, f), snapping); tr.localPosition = p; }; });
 
         public static Tweener DOLocalMoveY(this Transform tr, float endValue, float duration, bool snapping = false)
-            => To(tr, duration, () => { var s = tr.localPosition.y; return f => { var p = tr.localPosition; p.y = Sn(L(s, endValue, f), snapping); tr.localPosition = p; }; });
+            => To(tr, duration, () => { var s = tr.localPosition.y; return f => { var p = tr.localPosition; p.y = Snap(Lerp(s, endValue, f), snapping); tr.localPosition = p; }; });
 
         public static Tweener DOMoveX(this Rigidbody2D rb, float endValue, float duration, bool snapping = false)
-            => To(rb, duration, () => { var s = rb.position.x; return f => rb.MovePosition(new Vector2(Sn(L(s, endValue, f), snapping), rb.position.y)); });
+            => To(rb, duration, () => { var s = rb.position.x; return f => rb.MovePosition(new Vector2(Snap(Lerp(s, endValue, f), snapping), rb.position.y)); });
 
         // --- Transform scale and rotation ---
         public static Tweener DOScale(this Transform tr, Vector3 endValue, float duration)
-            => To(tr, duration, () => { var s = tr.localScale; return f => tr.localScale = L(s, endValue, f); });
+            => To(tr, duration, () => { var s = tr.localScale; return f => tr.localScale = Lerp(s, endValue, f); });
 
         public static Tweener DOScale(this Transform tr, float endValue, float duration)
             => tr.DOScale(new Vector3(endValue, endValue, endValue), duration);
@@ -309,13 +309,13 @@ namespace DG.Tweening
         /// <summary>Per axis: Fast takes the shorter way round, FastBeyond360 turns by end - start.</summary>
         static Vector3 Turn(Vector3 s, Vector3 e, RotateMode mode)
         {
-            float A(float a, float b)
+            float AxisTurn(float a, float b)
             {
                 if (mode != RotateMode.Fast) return mode == RotateMode.FastBeyond360 ? b - a : b;
                 float d = ((b - a) % 360 + 360) % 360;
                 return d > 180 ? d - 360 : d;
             }
-            return new Vector3(A(s.x, e.x), A(s.y, e.y), A(s.z, e.z));
+            return new Vector3(AxisTurn(s.x, e.x), AxisTurn(s.y, e.y), AxisTurn(s.z, e.z));
         }
 
         public static Tweener DORotate(this Transform tr, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
@@ -358,7 +358,7 @@ namespace DG.Tweening
             return f =>
             {
                 float k = Math.Clamp(f, 0, 1) * n; int i = Math.Min((int)k, n - 1); float r = k - i;
-                return new Vector2(L(pts[i].x, pts[i + 1].x, r), L(pts[i].y, pts[i + 1].y, r));
+                return new Vector2(Lerp(pts[i].x, pts[i + 1].x, r), Lerp(pts[i].y, pts[i + 1].y, r));
             };
         }
 
@@ -366,7 +366,7 @@ namespace DG.Tweening
             => To(target, duration, () =>
             {
                 var s = tr.localPosition; var at = Shake(duration, strength, vibrato, fadeOut);
-                return f => { var o = at(f); tr.localPosition = new Vector3(Sn(s.x + o.x, snapping), Sn(s.y + o.y, snapping), s.z); };
+                return f => { var o = at(f); tr.localPosition = new Vector3(Snap(s.x + o.x, snapping), Snap(s.y + o.y, snapping), s.z); };
             });
 
         public static Tweener DOShakePosition(this Transform tr, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
@@ -394,8 +394,8 @@ namespace DG.Tweening
                 {
                     float time = f * duration, r = speed * (mode == SpiralMode.Expand ? time : Math.Min(time, duration - time));
                     float c = r * (float)Math.Cos(time * frequency), sn = r * (float)Math.Sin(time * frequency), d = depth * f;
-                    tr.position = new Vector3(Sn(s.x + u.x * c + v.x * sn + n.x * d, snapping), Sn(s.y + u.y * c + v.y * sn + n.y * d, snapping),
-                        Sn(s.z + u.z * c + v.z * sn + n.z * d, snapping));
+                    tr.position = new Vector3(Snap(s.x + u.x * c + v.x * sn + n.x * d, snapping), Snap(s.y + u.y * c + v.y * sn + n.y * d, snapping),
+                        Snap(s.z + u.z * c + v.z * sn + n.z * d, snapping));
                 };
             });
 
@@ -408,15 +408,15 @@ namespace DG.Tweening
 
         // --- Other components ---
         public static Tweener DOOrthoSize(this Camera cam, float endValue, float duration)
-            => To(cam, duration, () => { var s = cam.orthographicSize; return f => cam.orthographicSize = L(s, endValue, f); });
+            => To(cam, duration, () => { var s = cam.orthographicSize; return f => cam.orthographicSize = Lerp(s, endValue, f); });
 
         public static Tweener DOIntensity(this Light light, float endValue, float duration)
-            => To(light, duration, () => { var s = light.intensity; return f => light.intensity = L(s, endValue, f); });
+            => To(light, duration, () => { var s = light.intensity; return f => light.intensity = Lerp(s, endValue, f); });
 
         public static Tweener DOFillAmount(this UnityEngine.UI.Image image, float endValue, float duration)
         {
             endValue = Math.Clamp(endValue, 0, 1);
-            return To(image, duration, () => { var s = image.fillAmount; return f => image.fillAmount = L(s, endValue, f); });
+            return To(image, duration, () => { var s = image.fillAmount; return f => image.fillAmount = Lerp(s, endValue, f); });
         }
 
         // --- Controls by target (a null or destroyed receiver matches nothing) ---
