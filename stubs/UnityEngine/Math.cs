@@ -74,7 +74,7 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        // Unit length; an all-zero quaternion counts as identity (engine.md 7.2).
+        // Unit length; an all-zero quaternion counts as identity.
         internal Quaternion Norm()
         {
             float m = MathF.Sqrt(x * x + y * y + z * z + w * w);
