@@ -43,7 +43,7 @@ public static class Persistent
         fire.AddComponent<Rigidbody2D>().isKinematic = true;
         hero.AddComponent<ShotInBossPlayground>().fire = fire;
         var p = hero.With<PersonageHero>();
-        p.Type = (PersonageHero.HeroType)(int)power;
+        p.Type = (PersonageHero.HeroType)power;
         p.LayerMask = ~(1 << 2 | 1 << 18);
         p.HeroParticleWeapons.Particles = p.HeroParticleWeapons.gameObject.AddComponent<ParticleSystem>();
         return hero;
