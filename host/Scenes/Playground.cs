@@ -215,7 +215,7 @@ public static partial class SceneBuilder
         typeof(PoolSetup).GetField("pools", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Obj("PoolSetup").AddComponent<PoolSetup>(), parts);
     }
 
-    // What the playgrounds need of the GD heroes (until host/Persistent.cs makes them so): a kinematic body;
+    // What the playgrounds need of the GD heroes: a kinematic body;
     // hero and its colliders on Ignore Raycast (his own taps and look-ahead pass them); a trigger reaching
     // 4.5 ahead and 4 up (IsObsticleAhead's reach, at scale 0.6); the weapon's particles; the shot ("fire",
     // tagged as the hero's projectile in the fights); a tap mask without the monsters' layer.
