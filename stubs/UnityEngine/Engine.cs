@@ -31,12 +31,12 @@ namespace UnityEngine
         internal static double time, unscaledTime, fixedTime;
         internal static float timeScale = 1;
         internal static string sceneName = "", pendingScene;
-        internal static readonly List<Inv> invokes = new List<Inv>();
+        internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<Object> doomed = new List<Object>();
         static readonly List<(Object o, double at)> later = new List<(Object, double)>();
 
-        internal class Inv { public MonoBehaviour mb; public string name; public double at; public float rate; }
+        internal class PendingInvoke { public MonoBehaviour mb; public string name; public double at; public float rate; }
 
         public static IEnumerable<GameObject> Objects => all.Where(g => !g.destroyed && !InTemplate(g)).ToList();
         internal static bool InTemplate(GameObject g)
@@ -334,7 +334,7 @@ namespace UnityEngine
 
         // ---------------- Invoke ----------------
         internal static void AddInvoke(MonoBehaviour mb, string name, float t, float rate) =>
-            invokes.Add(new Inv { mb = mb, name = name, at = time + t, rate = rate });
+            invokes.Add(new PendingInvoke { mb = mb, name = name, at = time + t, rate = rate });
 
         static void RunInvokes()
         {

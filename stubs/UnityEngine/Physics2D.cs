@@ -136,14 +136,14 @@ namespace UnityEngine
             Engine.all.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.comps.OfType<Collider2D>()).Where(c => c.enabled && !c.Dead).ToList();
 
         // A collider's world shape for one step: centre, half extents (a box) or radius (a circle, r >= 0).
-        sealed class Sh
+        sealed class Shape
         {
             public readonly Collider2D c;
             public readonly Rigidbody2D rb;
             public readonly Vector2 ctr, half;
             public readonly float r;
             public readonly int i;
-            public Sh(Collider2D c, int i)
+            public Shape(Collider2D c, int i)
             {
                 this.c = c; this.i = i;
                 rb = c.attachedRigidbody; ctr = c.Center; r = c.Radius;
@@ -151,13 +151,13 @@ namespace UnityEngine
             }
         }
 
-        static bool Overlap(Sh a, Sh b)
+        static bool Overlap(Shape a, Shape b)
         {
             const float eps = 1e-3f;
             var d = b.ctr - a.ctr;
             if (a.r >= 0 && b.r >= 0) return d.magnitude <= a.r + b.r + eps;
             if (a.r < 0 && b.r < 0) return Math.Abs(d.x) <= a.half.x + b.half.x + eps && Math.Abs(d.y) <= a.half.y + b.half.y + eps;
-            Sh box = a.r < 0 ? a : b, circle = a.r < 0 ? b : a;
+            Shape box = a.r < 0 ? a : b, circle = a.r < 0 ? b : a;
             var q = new Vector2(Math.Clamp(circle.ctr.x, box.ctr.x - box.half.x, box.ctr.x + box.half.x), Math.Clamp(circle.ctr.y, box.ctr.y - box.half.y, box.ctr.y + box.half.y));
             return (circle.ctr - q).magnitude <= circle.r + eps;
         }
@@ -167,7 +167,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             var cols = Colliders();
-            var shapes = cols.Select((c, i) => new Sh(c, i)).ToList();
+            var shapes = cols.Select((c, i) => new Shape(c, i)).ToList();
             var ground = shapes.Where(s => !s.c.isTrigger && (s.rb == null || !s.rb.Dynamic)).ToList();
             var bodies = Engine.all.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.comps.OfType<Rigidbody2D>()).Where(b => b.simulated && !b.Dead).ToList();
             foreach (var b in bodies)
@@ -187,7 +187,7 @@ namespace UnityEngine
                 foreach (var own in shapes.Where(s => s.rb == b && !s.c.isTrigger).ToList())
                     foreach (var g in ground)
                     {
-                        var me = new Sh(own.c, own.i);
+                        var me = new Shape(own.c, own.i);
                         if (me.ctr.y <= g.ctr.y || !Overlap(me, g)) continue;
                         float lift = g.ctr.y + g.half.y - (me.ctr.y - me.half.y);
                         if (lift > 0) b.transform.position += new Vector3(0, lift, 0);
@@ -195,7 +195,7 @@ namespace UnityEngine
                     }
             }
 
-            shapes = cols.Select((c, i) => new Sh(c, i)).ToList();
+            shapes = cols.Select((c, i) => new Shape(c, i)).ToList();
             var now = new Dictionary<(Collider2D a, Collider2D b), bool>();
             foreach (var a in shapes.Where(s => s.rb != null))
                 foreach (var b in shapes)
