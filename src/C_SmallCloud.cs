@@ -33,8 +33,8 @@ public class C_SmallCloud : MonoBehaviour, IPointerDownHandler {
     }
 
     private void LateDestroySplash () {
-        var PoolManager = GameObject.FindGameObjectWithTag ("MainPool");
-        splash.transform.parent = PoolManager.transform;
+        var mainPool = GameObject.FindGameObjectWithTag ("MainPool");
+        splash.transform.parent = mainPool.transform;
         splash.GetComponent<PoolObject> ().ReturnToPool ();
     }
 
