@@ -10,8 +10,8 @@ public class CloudMonster_controller : ABoss_playground_city_controller
         Vibration.Vibrate(30);
         if (collision.gameObject.tag.Equals("Mouses") || collision.gameObject.tag.Equals("Scream") || collision.gameObject.tag.Equals("Fire") || collision.gameObject.tag.Equals("Web") || collision.gameObject.tag.Equals("Liser"))
         {
-            GameObject ooo = CheckPoint();
-            if (ooo != null && ooo.gameObject.name.Equals("cloud_monster"))
+            GameObject tapped = CheckPoint();
+            if (tapped != null && tapped.gameObject.name.Equals("cloud_monster"))
             {
                 if (!AudioController.IsSoundPlaying("shot"))
                 {
