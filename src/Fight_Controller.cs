@@ -298,8 +298,8 @@ public class Fight_Controller : MonoBehaviour {
 
         if (!level_finished) {
             if (Input.GetMouseButtonDown(0)) {
-                GameObject hu = CheckPoint();
-                if (hu != null)
+                GameObject tapped = CheckPoint();
+                if (tapped != null)
                 {
                     Vector3 temp = Input.mousePosition;
                     tapPosition.transform.position = Camera.main.ScreenToWorldPoint(temp);
@@ -340,11 +340,11 @@ public class Fight_Controller : MonoBehaviour {
         Vector3 temp = Input.mousePosition;
         Vector2 mousePosition = Camera.main.ScreenToWorldPoint(temp);
         Collider2D[] touchPoint = Physics2D.OverlapPointAll(mousePosition, 1);
-        GameObject yo = null;
+        GameObject touched = null;
         if (touchPoint.Length>0) {
-            yo = touchPoint[0].gameObject;
+            touched = touchPoint[0].gameObject;
         }
-        return yo;
+        return touched;
     }
 
     private void SetHero() {
