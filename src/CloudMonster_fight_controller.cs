@@ -92,14 +92,14 @@ public class CloudMonster_fight_controller : ABossFight
     {
         if (canCreateBullet)
         {
-            int score = Random.Range(0, 4);
+            int summon = Random.Range(0, 4);
             int angleFantazy = Random.Range(0, 3);
-            if (score == 2 && canCreateCloudSmall)
+            if (summon == 2 && canCreateCloudSmall)
             {
                 if(gameObject.activeInHierarchy)
                     GoStream();
             }
-            else if (score == 1 || score == 0 || score == 3)
+            else if (summon == 1 || summon == 0 || summon == 3)
             {
                 int i = Random.Range(0, 2);
                 if (i == 0)
