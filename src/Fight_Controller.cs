@@ -301,8 +301,7 @@ public class Fight_Controller : MonoBehaviour {
                 GameObject tapped = CheckPoint();
                 if (tapped != null)
                 {
-                    Vector3 temp = Input.mousePosition;
-                    tapPosition.transform.position = Camera.main.ScreenToWorldPoint(temp);
+                    tapPosition.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     if (!isStreamActive && !isAuraActive || isStreamActive && isAuraActive || !isStreamActive && isAuraActive)
                     {
                         if (UserTappedEmpty != null)
@@ -313,8 +312,7 @@ public class Fight_Controller : MonoBehaviour {
                 }
                 else
                 {
-                    Vector3 temp = Input.mousePosition;
-                    tapPosition.transform.position = Camera.main.ScreenToWorldPoint(temp);
+                    tapPosition.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     
                     if (!isStreamActive && !isAuraActive || isStreamActive && isAuraActive || !isStreamActive && isAuraActive)
                     {
@@ -337,8 +335,7 @@ public class Fight_Controller : MonoBehaviour {
     }
 
     private GameObject CheckPoint() {
-        Vector3 temp = Input.mousePosition;
-        Vector2 mousePosition = Camera.main.ScreenToWorldPoint(temp);
+        Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Collider2D[] touchPoint = Physics2D.OverlapPointAll(mousePosition, 1);
         GameObject touched = null;
         if (touchPoint.Length>0) {
