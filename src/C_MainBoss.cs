@@ -111,7 +111,7 @@ public class C_MainBoss : MonoBehaviour
         transf.localScale = new Vector3(transf.localScale.x * -1, transf.localScale.y, transf.localScale.z);
         transf.DOMove(pointDestination.position, 15);
     }
-    void Laugh()
+    void ff()
     {
         anim.SetTrigger("Laugh");
         AudioController.PlaySoundLoop("laughBoss");

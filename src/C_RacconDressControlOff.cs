@@ -65,7 +65,7 @@ public class C_RacconDressControlOff : MonoBehaviour {
         transform.DOMove(posDestination.transform.position, 3f).SetEase(Ease.Linear).OnComplete(() => { racAnim.SetTrigger("Idle"); });        
     }
 
-    void SetIdle()
+    void fk()
     {
         racAnim.SetTrigger("Idle");
     }

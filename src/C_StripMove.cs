@@ -58,7 +58,7 @@ public class C_StripMove : MonoBehaviour {
         Destroy (gameObject);
     }
 
-    void DestroyStrip () {
+    void gi () {
         Destroy ();
     }
 }
