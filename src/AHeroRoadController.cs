@@ -26,13 +26,13 @@ public abstract class AHeroRoadController : MonoBehaviour
     protected bool swiped;
     Animator anim;
     PolygonCollider2D coll;
-    Transform startLocalPosition;
+    Transform transf;
 
     void Awake()
     {
         anim = gameObject.GetComponent<Animator>();
         coll = gameObject.GetComponent<PolygonCollider2D>();
-        startLocalPosition = transform;
+        transf = transform;
     }
 
     protected virtual void OnEnable()
@@ -101,7 +101,7 @@ public abstract class AHeroRoadController : MonoBehaviour
     }
     void StopMoveVertical()
     {
-        startLocalPosition.DOKill(false);
+        transf.DOKill(false);
     }
 
     public virtual void Run()
