@@ -49,7 +49,7 @@ public class BalloonController : MonoBehaviour
         if (!defaultPos)
             pos = obj.transform.position;
 
-        GameObject go = Instantiate(obj, pos, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(obj, pos, Quaternion.identity);
         go.transform.SetParent(transform);
 
         return go;
