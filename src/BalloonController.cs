@@ -249,12 +249,12 @@ public class BalloonController : MonoBehaviour
 
     private void SpawnBalloon(int index, bool init = false)
     {
-        Vector3 lo = Vector3.down * (init ? 7 : 10);
-        lo.x = UnityEngine.Random.Range(GetScreen.left, GetScreen.right);
-        lo.y -= UnityEngine.Random.Range(-1f, 2f);
-        lo.z = -1f;
+        Vector3 pos = Vector3.down * (init ? 7 : 10);
+        pos.x = UnityEngine.Random.Range(GetScreen.left, GetScreen.right);
+        pos.y -= UnityEngine.Random.Range(-1f, 2f);
+        pos.z = -1f;
         BalloonsPool[index].transform.DORotate(Vector3.zero, 0f);
-        BalloonsPool[index].position = lo;
+        BalloonsPool[index].position = pos;
         BalloonsPool[index].GetComponent<Collider2D>().enabled = true;
         BalloonsPool[index].gameObject.SetActive(true);
         BalloonsPool[index].localScale = Vector3.one;
