@@ -21,12 +21,11 @@ public class AllParticleScrypt : MonoBehaviour
 
         if (other != null)
         {
-            GameObject hit = other;
-            splashPos = hit.gameObject.GetComponent<Transform>();
-            if (hit.gameObject.GetComponent<AAllFightBossController>())
+            splashPos = other.gameObject.GetComponent<Transform>();
+            if (other.gameObject.GetComponent<AAllFightBossController>())
             {
-                hit.gameObject.GetComponent<AAllFightBossController>().MinusHealth();
-                hit.gameObject.GetComponent<AAllFightBossController>().Splash(splashPos);
+                other.gameObject.GetComponent<AAllFightBossController>().MinusHealth();
+                other.gameObject.GetComponent<AAllFightBossController>().Splash(splashPos);
             }
         }
 
