@@ -177,9 +177,9 @@ public class AllFightController : MonoBehaviour
 
     void SwitchObj(GameObject obj1, GameObject obj2)
     {
-        Vector3 lo = obj1.transform.position;
+        Vector3 temp = obj1.transform.position;
         obj1.transform.position = obj2.transform.position;
-        obj2.transform.position = lo;
+        obj2.transform.position = temp;
     }
 
     GameObject CheckPoint()
