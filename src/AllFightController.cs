@@ -310,7 +310,7 @@ public class AllFightController : MonoBehaviour
                 RandPosMem = randPos;
             }
         }
-        int d = Random.Range(4, 6);
+        int moveCount = Random.Range(4, 6);
 
 
         SetBOSSInPos(randPos);
@@ -322,7 +322,7 @@ public class AllFightController : MonoBehaviour
                                    SetBOSSInPos(randPos);
                                    CheckScalledColours();
                                },
-                               true).SetLoops(d - 1)
+                               true).SetLoops(moveCount - 1)
                                      .OnComplete(() => { Invoke("SetMainBossGame", 1); });
     }
 
