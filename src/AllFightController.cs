@@ -177,9 +177,9 @@ public class AllFightController : MonoBehaviour
 
     void SwitchObj(GameObject obj1, GameObject obj2)
     {
-        Vector3 lo = obj1.transform.position;
+        Vector3 temp = obj1.transform.position;
         obj1.transform.position = obj2.transform.position;
-        obj2.transform.position = lo;
+        obj2.transform.position = temp;
     }
 
     GameObject CheckPoint()
@@ -310,7 +310,7 @@ public class AllFightController : MonoBehaviour
                 RandPosMem = randPos;
             }
         }
-        int d = Random.Range(4, 6);
+        int moveCount = Random.Range(4, 6);
 
 
         SetBOSSInPos(randPos);
@@ -322,7 +322,7 @@ public class AllFightController : MonoBehaviour
                                    SetBOSSInPos(randPos);
                                    CheckScalledColours();
                                },
-                               true).SetLoops(d - 1)
+                               true).SetLoops(moveCount - 1)
                                      .OnComplete(() => { Invoke("SetMainBossGame", 1); });
     }
 
