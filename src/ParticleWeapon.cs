@@ -16,7 +16,7 @@ public class ParticleWeapon : MonoBehaviour {
     private Tween stop;
     
     public void Activate(Transform _destanation, float delay) {
-        gameObject.gameObject.SetActive(true); /* Активация геймобъекта */
+        gameObject.SetActive(true); /* Активация геймобъекта */
         target = _destanation; /* Задаётся цель из параметров */
         line = this.GetComponent<LineRenderer>(); /* Задаётся луч атаки */
         /* Атака только если цель правее */

@@ -11,7 +11,7 @@ public class ParticleWeapoonAllFight : MonoBehaviour {
 
     /* Эфект атаки */
     public void Activate (float delay) {
-        gameObject.gameObject.SetActive(true); /* Активация объекта */
+        gameObject.SetActive(true); /* Активация объекта */
         Particles.Play(); /* Включаем эффекты */
         /* Эффект выключается по таймеру */
         DOVirtual.DelayedCall(delay, () =>

@@ -38,7 +38,6 @@ public class SettingsSlider : MonoBehaviour {
             );
         }
         if (Slider != null) {
-            Vector2 x = sliderShown ? Vector2.zero : sliderOffset;
             seq.Join(
                 Slider.DOLocalMoveY(sliderShown ? Slider.rect.height : 0,
                                   sliderDeuration)
