@@ -8,13 +8,13 @@ public class Flower_monster_controller : MonoBehaviour
 		Vibration.Vibrate(30);
 		if (collision.gameObject.tag.Equals("Mouses") || collision.gameObject.tag.Equals("Scream") || collision.gameObject.tag.Equals("Fire") || collision.gameObject.tag.Equals("Web") || collision.gameObject.tag.Equals("Liser"))
 		{
-			GameObject ooo = CheckPoint();
-			if (ooo != null)
+			GameObject touched = CheckPoint();
+			if (touched != null)
 			{
-				if (ooo.gameObject.name.Equals("flower_monster_sity") ||
-					ooo.gameObject.name.Equals("slime_monster") ||
-					ooo.gameObject.name.Equals("tornado_monster") ||
-					ooo.gameObject.name.Equals("WaterMonster"))
+				if (touched.gameObject.name.Equals("flower_monster_sity") ||
+					touched.gameObject.name.Equals("slime_monster") ||
+					touched.gameObject.name.Equals("tornado_monster") ||
+					touched.gameObject.name.Equals("WaterMonster"))
 				{
 					if (!AudioController.IsSoundPlaying("shot"))
 					{
@@ -33,11 +33,11 @@ public class Flower_monster_controller : MonoBehaviour
 		Vector3 point = Input.mousePosition;
 		Vector2 point2 = Camera.main.ScreenToWorldPoint(point);
 		Collider2D[] hit = Physics2D.OverlapPointAll(point2, 262144);
-		GameObject seldetemName = null;
+		GameObject touched = null;
 		if (hit.Length > 0)
 		{
-			seldetemName = hit[0].gameObject;
+			touched = hit[0].gameObject;
 		}
-		return seldetemName;
+		return touched;
 	}
 }
