@@ -30,9 +30,8 @@ public class Flower_monster_controller : MonoBehaviour
 
 	private GameObject CheckPoint()
 	{
-		Vector3 point = Input.mousePosition;
-		Vector2 point2 = Camera.main.ScreenToWorldPoint(point);
-		Collider2D[] hit = Physics2D.OverlapPointAll(point2, 262144);
+		Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Collider2D[] hit = Physics2D.OverlapPointAll(point, 262144);
 		GameObject touched = null;
 		if (hit.Length > 0)
 		{
