@@ -72,7 +72,7 @@ public class FlowerMonster_fight_controller : ABossFight
 								}
 						} else if (summon == 2) {
 								AudioController.PlaySoundLoop ("polzet");
-								currentStrip = Instantiate (strip) as GameObject;
+								currentStrip = Instantiate (strip);
 						}
 
 				}
