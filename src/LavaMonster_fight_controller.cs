@@ -59,10 +59,10 @@ public class LavaMonster_fight_controller : ABossFight {
         if (StreamFireStop != null) {
             StreamFireStop ();
         }
-        GameObject PoolManager = GameObject.FindGameObjectWithTag ("MainPool");
+        GameObject mainPool = GameObject.FindGameObjectWithTag ("MainPool");
 
         if (water != null) {
-            water.transform.parent = PoolManager.transform;
+            water.transform.parent = mainPool.transform;
             water.transform.rotation = startRotat;
             water.GetComponent<PoolObject> ().ReturnToPool ();
 
