@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class LavaMonster_fight_controller : ABossFight {
-    private GameObject water;
+    private GameObject stream;
     private GameObject bullet;
     private ParticleSystem particle;
 
@@ -36,9 +36,9 @@ public class LavaMonster_fight_controller : ABossFight {
         BossAnim.SetTrigger ("Atack");
         DOVirtual.DelayedCall (1.0f, () => {
                 AudioController.PlaySoundLoop ("FireShoot-remade");
-                water = PoolManager.GetObject ("FireStream", startPosStream.position);
-                startRotat = water.transform.localRotation;
-                water.transform.parent = ParentStream.transform;
+                stream = PoolManager.GetObject ("FireStream", startPosStream.position);
+                startRotat = stream.transform.localRotation;
+                stream.transform.parent = ParentStream.transform;
 
                 Fight_Controller.isStreamActive = true;
                 if (StreamFireGo != null) {
@@ -61,10 +61,10 @@ public class LavaMonster_fight_controller : ABossFight {
         }
         GameObject mainPool = GameObject.FindGameObjectWithTag ("MainPool");
 
-        if (water != null) {
-            water.transform.parent = mainPool.transform;
-            water.transform.rotation = startRotat;
-            water.GetComponent<PoolObject> ().ReturnToPool ();
+        if (stream != null) {
+            stream.transform.parent = mainPool.transform;
+            stream.transform.rotation = startRotat;
+            stream.GetComponent<PoolObject> ().ReturnToPool ();
 
         }
         canCreateBullet = true;
