@@ -84,11 +84,11 @@ public class MetorController : MonoBehaviour
 		AudioController.PlaySound("mt_fly");
 	}
 
-	void MeteorCrash(Transform tra, float scale, bool crater = false)
+	void MeteorCrash(Transform meteor, float scale, bool crater = false)
 	{
 		ExplosionPool[ExplodeIndex].SetActive(false);
-		ExplosionPool[ExplodeIndex].transform.parent = tra.parent;
-		ExplosionPool[ExplodeIndex].transform.position = tra.position;
+		ExplosionPool[ExplodeIndex].transform.parent = meteor.parent;
+		ExplosionPool[ExplodeIndex].transform.position = meteor.position;
 
 
 		ExplosionPool[ExplodeIndex].transform.localScale = new Vector3(1, 1, 1) * scale;
@@ -102,7 +102,7 @@ public class MetorController : MonoBehaviour
 		if (crater)
 		{
 			GameObject CraterGO = Instantiate(CraterPrefab);
-			CraterGO.GetComponent<Krater>().Appear(tra, GroundPos.position.y);
+			CraterGO.GetComponent<Krater>().Appear(meteor, GroundPos.position.y);
 		}
 
 	}
