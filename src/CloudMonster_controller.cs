@@ -28,11 +28,11 @@ public class CloudMonster_controller : ABoss_playground_city_controller
 
         Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Collider2D[] hit = Physics2D.OverlapPointAll(point, 262144);
-        GameObject seldetemName = null;
+        GameObject touched = null;
         if (hit.Length > 0)
         {
-            seldetemName = hit[0].gameObject;
+            touched = hit[0].gameObject;
         }
-        return seldetemName;
+        return touched;
     }
 }

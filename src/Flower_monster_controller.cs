@@ -8,13 +8,13 @@ public class Flower_monster_controller : MonoBehaviour
 		Vibration.Vibrate(30);
 		if (collision.gameObject.tag.Equals("Mouses") || collision.gameObject.tag.Equals("Scream") || collision.gameObject.tag.Equals("Fire") || collision.gameObject.tag.Equals("Web") || collision.gameObject.tag.Equals("Liser"))
 		{
-			GameObject touched = CheckPoint();
-			if (touched != null)
+			GameObject tapped = CheckPoint();
+			if (tapped != null)
 			{
-				if (touched.gameObject.name.Equals("flower_monster_sity") ||
-					touched.gameObject.name.Equals("slime_monster") ||
-					touched.gameObject.name.Equals("tornado_monster") ||
-					touched.gameObject.name.Equals("WaterMonster"))
+				if (tapped.gameObject.name.Equals("flower_monster_sity") ||
+					tapped.gameObject.name.Equals("slime_monster") ||
+					tapped.gameObject.name.Equals("tornado_monster") ||
+					tapped.gameObject.name.Equals("WaterMonster"))
 				{
 					if (!AudioController.IsSoundPlaying("shot"))
 					{

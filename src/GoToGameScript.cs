@@ -44,7 +44,6 @@ public class GoToGameScript : MonoBehaviour
         
         if(Slider != null)
         {
-            Vector2 o = sliderShown ? Vector2.zero : sliderOffset;
             Slider.DOLocalMoveX(sliderShown ? Slider.rect.width : 0, sliderDeuration, true).SetEase(Ease.OutSine);
         }
 

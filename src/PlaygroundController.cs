@@ -188,10 +188,9 @@ public class PlaygroundController : MonoBehaviour
             power = (GD.Powers)personageType;
         }
         CurrentHero = GD.Instance.GetHero(power);
-        int numToChange = (int)power;
 
-        C_Game_Controller.Instance.currentHero = (Heroes)numToChange;
-        if ((int)power == 0)
+        C_Game_Controller.Instance.currentHero = (Heroes)power;
+        if (power == GD.Powers.super)
         {
             CurrentHero.transform.position = new Vector3(GetScreen.left - 3.5f, -3.8f, 0);
         }
