@@ -141,7 +141,7 @@ public partial class RoadController : MonoBehaviour
     private GameObject CheckPoint()
     {
         Vector3 myInput = Input.mousePosition;
-        Vector2 worldPoint = (Vector2)Camera.main.ScreenToWorldPoint(myInput);
+        Vector2 worldPoint = Camera.main.ScreenToWorldPoint(myInput);
         Collider2D[] objs = Physics2D.OverlapPointAll(worldPoint, 1);
         GameObject targetObject = null;
         if (objs.Length > 0)

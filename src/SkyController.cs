@@ -162,7 +162,7 @@ public partial class SkyController : MonoBehaviour
 
     private GameObject CheckPoint()
     {
-        Vector2 mousePosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Collider2D[] allOverlappingColliders = Physics2D.OverlapPointAll(mousePosition, 1);
         GameObject returnedGameObject = null;
         if (allOverlappingColliders.Length > 0)

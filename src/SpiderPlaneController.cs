@@ -47,8 +47,8 @@ public class SpiderPlaneController : AHeroRoadController
 
     private void CheckTapMovement(Vector3 v)
     {
-        Vector2 mousePosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector2 currentPoss = (Vector2)transform.position;
+        Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 currentPoss = transform.position;
         Vector2 newPoss = new Vector2(currentPoss.x, mousePosition.y);
         var offset = newPoss - (Vector2)transform.position;
         var direction = new Vector2(offset.x, offset.y);

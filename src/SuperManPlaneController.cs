@@ -46,8 +46,8 @@ public class SuperManPlaneController : AHeroRoadController
 
     void CheckTapMovement(Vector3 zero)
     {
-        Vector2 mouse = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector2 pos = (Vector2)transform.position;
+        Vector2 mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 pos = transform.position;
 
         Vector2 target = new Vector2(pos.x, mouse.y);
 
